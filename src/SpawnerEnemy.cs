@@ -1,0 +1,71 @@
+using UnityEngine;
+using System.Collections;
+
+public class SpawnerEnemy : MonoBehaviour {
+	public GameObject[] Enemys = new GameObject[4];
+	public int TotalCreateEnemy = 3;
+	public GameObject MeshColor;
+	
+	public int Key;
+	public VCButtonBase KeyButton;
+	
+	private int NumberCreateEnemy = 0;
+	private bool switchs = false;
+	
+	void Start ()
+	{
+		KeyButton = VCButtonBase.GetInstance( "Key" + Key.ToString() );
+		Haha();
+	}
+	/// <summary>
+	/// Spawns chain: each CreateEnemy calls this again, so while switched on one enemy appears per
+	/// second until TotalCreateEnemy are alive.
+	/// </summary>
+	void Haha()
+	{
+		if( switchs == true)
+		{
+			if(NumberCreateEnemy < TotalCreateEnemy)
+			{						
+				StartCoroutine(CreateEnemy());
+			}
+			
+			MeshColor.renderer.material.color = Color.green;
+		}
+		else
+		{
+			MeshColor.renderer.material.color = Color.red;
+		}
+	}
+	IEnumerator CreateEnemy()
+	{
+			yield return new WaitForSeconds(1);
+			
+			if(NumberCreateEnemy < TotalCreateEnemy)
+			{
+				GameObject enemy = Instantiate(Enemys[Random.Range(0,Enemys.Length)], transform.position, Quaternion.identity) as GameObject;
+				enemy.SendMessage( "SetSpawner" , true, SendMessageOptions.DontRequireReceiver);
+				enemy.SendMessage( "SetSpawnerOBJ" , gameObject, SendMessageOptions.DontRequireReceiver);
+				
+				NumberCreateEnemy += 1;
+				Haha();
+			}
+	}
+	
+	/// <summary>
+	/// Called when a spawned enemy dies; freeing a slot restarts the chain if the spawner is on.
+	/// </summary>
+	public void KillEnemy()
+	{
+		NumberCreateEnemy -= 1;			
+		Haha();
+	}
+	void Update () 
+	{	
+		if(KeyButton.PressBeganThisFrame)
+		{
+			switchs = !switchs;
+			Haha();
+		}		
+	}
+}

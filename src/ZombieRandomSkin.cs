@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ZombieRandomSkin : MonoBehaviour {
+	public Texture[] Skin;
+	// Use this for initialization
+	void Start () {
+		// The integer Range excludes Skin.Length; an empty array makes Skin[0] throw.
+		int I = Random.Range(0, Skin.Length);
+		renderer.material.mainTexture = Skin[I];
+	}
+	
+}
