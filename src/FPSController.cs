@@ -33,7 +33,7 @@ public class FPSController : MonoBehaviour {
         
         if (Input.GetKeyDown(KeyCode.F9))
 	    {
-	        LevelSerializer.LoadObjectTreeFromFile("C:/IxvovexBox2/Saves/2.tb2m");
+	        LevelSerializer.LoadSavedLevelFromFile("test.tb2", "C:/IxvovexBox2/Saves");
 	    }
         
         if (time > 0)

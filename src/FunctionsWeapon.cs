@@ -83,7 +83,7 @@ public class FunctionsWeapon : MonoBehaviour {
 						else{
 							if(f.Trails){
 								GameObject g1 = Instantiate(TrailsPrefab, hit.transform.position, Quaternion.identity) as GameObject;
-								g1.name = "Trails" + Random.Range(0, 999);
+								g1.name = "Trails";
 								g1.transform.parent = hit.transform;
 								Trails tr = g1.GetComponent<Trails>();
 								tr.Add(IGUI.TrailsLenght.value * 10, IGUI.TrailsStartSize.value * 5, IGUI.TrailsEndSize.value * 5, IGUI.CustomTextureUrl[IGUI.TrailsTextureDropDown.selectedIndex]);

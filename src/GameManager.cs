@@ -83,7 +83,7 @@ public class GameManager : MonoBehaviour {
 		
 		// The folder is not created here; WriteAllBytes throws if it is missing.
 		System.IO.File.WriteAllBytes(
-			"//mnt/sdcard/TibersBox2/Screenshots/Screenshots_" + Data + ".png", bytes);
+			IGUI.pathEditor + "Screenshots/Screenshots_" + Data + ".png", bytes);
 		SourceSound.PlayOneShot(FotoSound);
 	} 
 }

@@ -128,5 +128,9 @@ public class SetPositions : MonoBehaviour {
 		transform.guiTexture.pixelInset = RectSet;
 	}
 	public void SavePos(){
+		PlayerPrefs.SetFloat( transform.name + "SetPositionX",  transform.guiTexture.pixelInset.x);
+		PlayerPrefs.SetFloat( transform.name + "SetPositionY",  transform.guiTexture.pixelInset.y);
+		PlayerPrefs.SetFloat( transform.name + "SetPositionWidth",  transform.guiTexture.pixelInset.width);
+		PlayerPrefs.SetFloat( transform.name + "SetPositionHeight",  transform.guiTexture.pixelInset.height);
 	}
 }

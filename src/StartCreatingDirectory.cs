@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.IO;
 
 
@@ -31,8 +32,8 @@ public class StartCreatingDirectory : MonoBehaviour {
 	 	for (int i = 0; i < directory.Length; i++) 
 	 	{ 			
 
-	 			// Folders are filled only when newly created, so textures and readmes are written
-	 			// once and never refreshed.
+	 			// Folders are filled only when newly created, so readmes are written once and
+	 			// textures again only by DownloadTextures.
 	 			if (!Directory.Exists (pathEditor + directory[i]) ) 
 	 			{
 	 				Directory.CreateDirectory(pathEditor + directory[i]);
@@ -63,5 +64,14 @@ public class StartCreatingDirectory : MonoBehaviour {
 			File.WriteAllBytes(pathEditor + "Textures/" + ExportTexture[i].name + ".png",bytes);
 			
 	 	}
+	}
+// 		-- Download: give the bundled textures as files in the Textures folder (started by the menu): -- 
+	IEnumerator DownloadTextures(){
+		if (!Directory.Exists (pathEditor + "Textures/") )
+		{
+			Directory.CreateDirectory(pathEditor + "Textures/");
+		}
+		SaveTextureToFile();
+		yield break;
 	}
 }

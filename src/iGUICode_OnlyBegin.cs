@@ -1057,6 +1057,7 @@ public class iGUICode_OnlyBegin : MonoBehaviour {
 				PositionX+= 0.2f;
 			}
 		}
+		UpdateVehicleStandartList = true;
 		VehicleStandartContainer.enabled = true;
 		VehiclesBox.enabled = false;
 	}
@@ -1077,8 +1078,6 @@ public class iGUICode_OnlyBegin : MonoBehaviour {
 		ModelBox.enabled = false;
 		ImportModelsContainer.enabled = true;
 		
-		// ImportModelsUpdateList is never set in the shown code, so the grid is built again every
-		// time this is clicked.
 		if(!ImportModelsUpdateList)
 		{
 			int i = 0;
@@ -1105,6 +1104,7 @@ public class iGUICode_OnlyBegin : MonoBehaviour {
 				PositionX+= 0.2f;
 			}
 		}
+		ImportModelsUpdateList = true;
 	}
 	
 	void CreateImportModels(iGUIElement caller)
