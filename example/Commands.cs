@@ -62,9 +62,13 @@ public static class Commands
 
 	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
+	// An object by name or path; "Name*" is the newest one named Name and a number, as the scripts name what they spawn.
 	static GameObject Find(string name)
 	{
-		GameObject g = GameObject.Find(name) ?? Engine.LiveObjects().FirstOrDefault(o => o.name == name);
+		string prefix = name.TrimEnd('*');
+		GameObject g = name.EndsWith("*")
+			? Engine.LiveObjects().LastOrDefault(o => o.name.StartsWith(prefix) && o.name.Length > prefix.Length && o.name.Substring(prefix.Length).All(char.IsDigit))
+			: GameObject.Find(name) ?? Engine.LiveObjects().FirstOrDefault(o => o.name == name);
 		if (g == null) throw new ArgumentException("no object " + name);
 		return g;
 	}
