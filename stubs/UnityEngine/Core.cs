@@ -345,6 +345,7 @@ namespace UnityEngine
 				ForAll("FixedUpdate");
 				Physics.Step(Time.deltaTime);
 			}
+			MouseDown();
 			ForAll("Update");
 			StepRoutines(false);
 			ForAll("LateUpdate");
@@ -367,6 +368,14 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			Time.realtimeSinceStartup += Time.fixedDeltaTime;
 			Time.frameCount++;
+		}
+
+		// A press of the left mouse button sends OnMouseDown to the object under the pointer.
+		static void MouseDown()
+		{
+			RaycastHit hit;
+			if (Input.GetKeyDown(KeyCode.Mouse0) && Camera.main != null && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit))
+				hit.collider.gameObject.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
 		}
 
 		static void ForAll(string message)
@@ -435,7 +444,8 @@ namespace UnityEngine
 					if (f.GetValue(target) != null || !f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
 					if (f.FieldType.IsArray) f.SetValue(target, Array.CreateInstance(f.FieldType.GetElementType(), 0));
 					else if (f.FieldType == typeof(string)) f.SetValue(target, "");
-					else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(f.FieldType));
+					else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) || f.FieldType.IsDefined(typeof(SerializableAttribute), false) && f.FieldType.IsClass)
+						f.SetValue(target, Activator.CreateInstance(f.FieldType));
 				}
 		}
 

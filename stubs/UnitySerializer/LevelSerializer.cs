@@ -99,6 +99,7 @@ public static class LevelSerializer
 	{
 		yield return new WaitForEndOfFrame();
 		Engine.LoadLevel((string)save["level"]);
+		yield return null;
 		Engine.Build(() => Apply((JsonArray)save["objects"], true, removeOthers));
 		yield return Done();
 	}
