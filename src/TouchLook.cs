@@ -42,7 +42,7 @@ public class TouchLook : MonoBehaviour {
 		            for (var i = 0; i < touchCount; i++)//loop for finger count
 			          {
 						Touch touch = Input.GetTouch(i);//get finger count detail
-					    if (touch.phase == TouchPhase.Began)//if a touch begins
+					    if (touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Moved)//if a touch begins or moves
 						{
 							if(moveJoystick.HitTest(touch.position))//restrict joy stick movment
 			            	{
@@ -73,7 +73,7 @@ public class TouchLook : MonoBehaviour {
 	                	}
 				else
 			{
-			// Any touch that is not just beginning clears the last rotation values.
+			// Any touch that neither begins nor moves clears the last rotation values.
 			rotationZ = 0;
 			rotationX = 0;
 

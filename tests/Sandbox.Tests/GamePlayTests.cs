@@ -44,10 +44,15 @@ public class GamePlayTests : GameTest
 		Assert.Equal(30f, player.eulerAngles.y, 3);
 		TouchLook look = eyes.GetComponent<TouchLook>();
 		look.KeyBoard = false;
-		Run("press Joystick");
+		Input.PlaceTouch(1, new Vector2(160, 160));
+		Input.PlaceTouch(2, new Vector2(900, 300));
 		Engine.Frame();
-		Assert.NotEqual(-1, look.moveFingerId);
-		Run("lift Joystick");
+		Assert.Equal(1, look.moveFingerId);
+		Input.PlaceTouch(1, new Vector2(400, 160));
+		Input.PlaceTouch(2, new Vector2(910, 300));
+		Engine.Frame();
+		Assert.Equal(26f, player.eulerAngles.y, 3);
+		Input.LiftTouch(1);
 		Engine.Frames(2);
 		Assert.Equal(-1, look.moveFingerId);
 	}
