@@ -95,7 +95,6 @@ namespace UnityEngine
 			catch (Exception e) { error = e.Message; }
 		}
 
-		public bool isDone { get { return true; } }
 		public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
 
 		public Texture2D texture

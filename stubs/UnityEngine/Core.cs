@@ -166,7 +166,6 @@ namespace UnityEngine
 			return null;
 		}
 		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.LiveObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray(); }
 	}
 
@@ -214,18 +213,15 @@ namespace UnityEngine
 	{
 		internal bool awoken, started, running;
 		internal List<Coroutine> routines = new List<Coroutine>();
-		public bool useGUILayout = true;
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
 			MethodInfo m = Engine.FindMethod(GetType(), methodName);
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			return Engine.StartRoutine(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null), methodName);
+			return Engine.StartRoutine(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null));
 		}
-		public void StopCoroutine(string methodName) { foreach (Coroutine c in routines.Where(r => r.method == methodName)) c.done = true; }
-		public void StopAllCoroutines() { foreach (Coroutine c in routines) c.done = true; }
 		public static void print(object message) { Debug.Log(message); }
 	}
 
@@ -240,7 +236,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
-		internal string method;
 		internal bool done, endOfFrame;
 		internal float resumeAt;
 		internal Coroutine waitFor;
@@ -418,7 +413,7 @@ namespace UnityEngine
 				if (ps.Length == 1 && arg != null && !ps[0].ParameterType.IsInstanceOfType(arg) && arg is IConvertible)
 					arg = Convert.ChangeType(arg, ps[0].ParameterType);
 				object result = m.Invoke(b, ps.Length == 1 ? new[] { arg } : null);
-				if (result is IEnumerator) StartRoutine(b, (IEnumerator)result, name);
+				if (result is IEnumerator) StartRoutine(b, (IEnumerator)result);
 			}
 			catch (TargetInvocationException e) { LogException(e.InnerException); }
 			catch (ArgumentException e) { LogException(e); }
@@ -512,9 +507,9 @@ namespace UnityEngine
 			comp.go.components.Remove(comp);
 		}
 
-		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string method)
+		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine c = new Coroutine { owner = owner, method = method };
+			Coroutine c = new Coroutine { owner = owner };
 			if (routine == null) return c;
 			c.stack.Push(routine);
 			owner.routines.Add(c);
@@ -661,7 +656,6 @@ namespace UnityEngine
 			set { localRotationValue = par == null ? value : Quaternion.Inverse(par.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotationValue.eulerAngles; } set { localRotationValue = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
@@ -683,7 +677,6 @@ namespace UnityEngine
 		}
 		public Transform root { get { return par == null ? this : par.root; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 		public bool IsChildOf(Transform p) { return this == p || par != null && par.IsChildOf(p); }
 

@@ -205,7 +205,6 @@ namespace UnityEngine
 		public static Color blue { get { return new Color(0f, 0f, 1f); } }
 		public static Color white { get { return new Color(1f, 1f, 1f); } }
 		public static Color black { get { return new Color(0f, 0f, 0f); } }
-		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
 		public static Color Lerp(Color a, Color b, float t)
 		{
@@ -233,7 +232,6 @@ namespace UnityEngine
 
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
 
-		public Vector3 GetPoint(float distance) { return origin + direction * distance; }
 	}
 
 	public struct LayerMask
@@ -255,7 +253,6 @@ namespace UnityEngine
 
 		// Unnamed layers give null (the table entry), which FunctionsGameObject.NoColliders tests for.
 		public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? layerNames[layer] : null; }
-		public static int NameToLayer(string layerName) { return Array.IndexOf(layerNames, layerName); }
 	}
 
 	public static class Mathf

@@ -166,7 +166,6 @@ namespace UnityEngine
 			get { AnimationState s; if (!states.TryGetValue(name, out s)) states[name] = s = new AnimationState { name = name }; return s; }
 		}
 		public bool isPlaying { get { return playing != null; } }
-		public bool IsPlaying(string name) { return playing == name; }
 		public void Play(string name) { playing = name; }
 		public void CrossFade(string name) { playing = name; }
 		public void CrossFadeQueued(string name, float fadeLength, QueueMode queue) { playing = name; }
