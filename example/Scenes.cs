@@ -66,13 +66,17 @@ public static partial class Scenes
 		code.LogoImage.opacity = code.MenuImage.opacity = 0;
 		Options(code.LanguageDropDown, "English", "Russian");
 		Options(code.QualityDropDown, "Bad", "Good", "Fantastic");
-		code.Version.label.text = "TibersBox 2";
+		code.Version.label.text = "1.0";
+		Label("FAQ", iGUIRoot.FindElement("FAQ")); Label("Forum", code.Forum); Label("Yes", code.Yes); Label("No", code.No);
+		Label("Download additional files?", code.DownloadAdditionalFiles); Label("Shadows", code.Shadows); Label("FPS bar", code.FpsBar);
+		Label("Programmer", code.Programmer); Label("GUI designer", code.GUIDesigner); Label("Coming soon", code.ComingSoon, code.ComingSoon2);
 		Inside(code.Menu, code.Play, code.Exit, code.Load, code.Options, code.Credits, code.More, iGUIRoot.FindElement("FAQ"), code.Forum, code.PictureShow);
 		Inside(code.OptionsPanel, code.LanguageDropDown, code.QualityDropDown, code.Sound, code.Shadows, code.FpsBar, code.AntiAliasing, code.ImportTexture, code.BulletParticle, code.SensivityX, code.SensivityY);
 		Inside(code.CreditsPanel, code.CreditsBox, code.Programmer, code.GUIDesigner);
 		Inside(code.FAQPanel, code.FAQBox, code.FAQLabel1, code.FAQLabel2, code.FAQLabel3, code.FAQLabel4);
 		Inside(code.LoadPanel, code.LoadBox);
 		Inside(code.MoreBox, code.ComingSoon, code.ComingSoon2);
-		Hide(code.Menu, code.OptionsPanel, code.CreditsPanel, code.MoreBox, code.FAQPanel, code.LoadPanel, code.Downloading, code.DownloadProgress);
+		Hide(code.Menu, code.OptionsPanel, code.CreditsPanel, code.MoreBox, code.FAQPanel, code.LoadPanel, code.Downloading, code.DownloadProgress,
+			code.button1, code.listBox1, code.panel2, code.panel3, code.scrollView1, code.ManualsPanel, code.PacksPanel);
 	}
 }

@@ -99,6 +99,7 @@ public class iGUICode_Menu : MonoBehaviour {
         SensivityX.value = PlayerPrefs.GetFloat("SensivityX", 0.2f);
         SensivityY.value = PlayerPrefs.GetFloat("SensivityY", 0.2f);
         Sound.value = PlayerPrefs.GetInt("Sound", 1) == 1 ? true : false;
+        Shadows.value = PlayerPrefs.GetInt("Shadows", 0) == 1 ? true : false;
         FpsBar.value = PlayerPrefs.GetInt("FPS", 0) == 1 ? true : false;
         ImportTexture.value = PlayerPrefs.GetInt("ImportTexture", 1) == 1 ? true : false;
     }

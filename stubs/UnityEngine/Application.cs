@@ -12,7 +12,8 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static RuntimePlatform platform = RuntimePlatform.WindowsPlayer;
-		public static SystemLanguage systemLanguage = SystemLanguage.English;
+		// As Unity takes it from the system: the machine's UI language (LC_ALL, LANG...), Russian or else English.
+		public static SystemLanguage systemLanguage { get { return CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "ru" ? SystemLanguage.Russian : SystemLanguage.English; } }
 		public static bool isPlaying { get { return true; } }
 		public static string loadedLevelName { get { return Engine.loadedLevelName; } }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using iGUI;
@@ -16,6 +17,7 @@ public abstract class GameTest : IDisposable
 	{
 		Directory.CreateDirectory(Folder);
 		Directory.SetCurrentDirectory(Folder);
+		CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
 		Scenes.Register();
 		Engine.Reset();
 	}
@@ -24,7 +26,6 @@ public abstract class GameTest : IDisposable
 	{
 		Engine.Reset();
 		Application.platform = RuntimePlatform.WindowsPlayer;
-		Application.systemLanguage = SystemLanguage.English;
 		Directory.SetCurrentDirectory(oldDirectory);
 		Directory.Delete(Folder, true);
 	}

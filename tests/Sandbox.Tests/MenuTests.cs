@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -10,13 +11,15 @@ public class MenuTests : GameTest
 	[Fact]
 	public void M1_FirstStartTakesSystemLanguageFillsControlsAndOpensMenuAfterIntro()
 	{
-		Application.systemLanguage = SystemLanguage.Russian;
+		CultureInfo.CurrentUICulture = new CultureInfo("ru-RU");
 		PlayerPrefs.SetFloat("SensivityX", 0.7f);
+		PlayerPrefs.SetInt("Shadows", 1);
 		Engine.LoadLevel("Menu");
 		iGUICode_Menu menu = iGUICode_Menu.getInstance();
 		Engine.Frames(2);
 		Assert.Equal(1, PlayerPrefs.GetInt("Language", 0));
 		Assert.Equal(0.7f, menu.SensivityX.value);
+		Assert.True(menu.Shadows.value);
 		Assert.True(menu.Load.passive);
 		Assert.EndsWith(" Lite", menu.Version.label.text);
 		Assert.Equal(16, menu.PictureShow.images.Count);
@@ -33,7 +36,7 @@ public class MenuTests : GameTest
 	public void M1_SavedLanguageWinsOverSystemLanguageAfterFirstStart()
 	{
 		PlayerPrefs.SetInt("FirstStart", 1);
-		Application.systemLanguage = SystemLanguage.Russian;
+		CultureInfo.CurrentUICulture = new CultureInfo("ru-RU");
 		iGUICode_Menu menu = OpenMenu();
 		Assert.Equal(0, PlayerPrefs.GetInt("Language", 0));
 		Assert.Equal("Play", menu.Play.label.text);
