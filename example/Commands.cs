@@ -38,6 +38,7 @@ public static class Commands
 					return "tapped " + w[1];
 				case "press": Touch(w[1], true); return "touching " + w[1];
 				case "lift": Touch(w[1], false); return "lifted " + w[1];
+				case "drag": Drag(w[1], w[2].Split(' ')); return "dragged " + w[1];
 				case "click": return Element(w[1]).Click() ? "clicked " + w[1] : w[1] + " is hidden or passive";
 				case "set": return Element(w[1]).SetValueFromString(w.Length > 2 ? w[2] : "") ? w[1] + " = " + Element(w[1]).GetValueAsString() : w[1] + " did not take it";
 				case "aim":
@@ -45,6 +46,7 @@ public static class Commands
 					return "aiming at " + w[1];
 				case "dump": return Dump(Find(w[1]));
 				case "screen": return ScreenText();
+				case "platform": Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), w[1], true); return "platform " + Application.platform;
 			}
 			return "unknown command: " + w[0];
 		}
@@ -80,16 +82,37 @@ public static class Commands
 		return e;
 	}
 
-	// A finger on the centre of the object's GUITexture (and the left mouse button there), or lifted.
+	// A finger on the centre of the object's GUITexture, or on the screen spot "X,Y" (pixels from the bottom left),
+	// and the left mouse button there; or lifted.
 	static void Touch(string name, bool down)
 	{
-		Rect r = Find(name).guiTexture.GetScreenRect();
-		Vector2 centre = new Vector2(r.x + r.width / 2, r.y + r.height / 2);
+		Vector2 centre = Spot(name);
 		int id;
 		if (!fingers.TryGetValue(name, out id)) fingers[name] = id = fingers.Count;
 		if (down) Input.PlaceTouch(id, centre);
 		else Input.LiftTouch(id);
 		Input.SetMouse(centre, down);
+	}
+
+	static Vector2 Spot(string name)
+	{
+		string[] xy = name.Split(',');
+		if (xy.Length == 2) return new Vector2(Number(xy[0]), Number(xy[1]));
+		Rect r = Find(name).guiTexture.GetScreenRect();
+		return new Vector2(r.x + r.width / 2, r.y + r.height / 2);
+	}
+
+	// Moves the finger put on NAME by DX, DY pixels for one frame (phase Moved; after its Began frame), and the mouse with it.
+	static void Drag(string name, string[] by)
+	{
+		int id;
+		if (!fingers.TryGetValue(name, out id) || !Input.touches.Any(t => t.fingerId == id && t.phase != TouchPhase.Ended)) throw new ArgumentException("no finger on " + name);
+		if (Input.touches.First(t => t.fingerId == id).phase == TouchPhase.Began) Engine.Frame();
+		Vector2 at = Input.touches.First(t => t.fingerId == id).position;
+		Vector2 to = new Vector2(at.x + Number(by[0]), at.y + Number(by[1]));
+		Input.PlaceTouch(id, to);
+		Input.SetMouse(to, true);
+		Engine.Frame();
 	}
 
 	public static string Dump(GameObject g)
@@ -109,13 +132,15 @@ public static class Commands
 					if (p.CanRead && p.GetIndexParameters().Length == 0 && (p.PropertyType.IsValueType || p.PropertyType == typeof(string)))
 						s.AppendLine("    " + p.Name + " = " + Show(p.GetValue(c)));
 			}
+			// The renderer's own materials, read without making instances of shared ones.
+			if (c is Renderer) s.AppendLine("    materials = " + Show(typeof(Renderer).GetField("mats", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(c)));
 		}
 		return s.ToString().TrimEnd();
 	}
 
 	static string Show(object v)
 	{
-		if (v is UnityEngine.Object) return (UnityEngine.Object)v == null ? "null" : ((UnityEngine.Object)v).name;
+		if (v is UnityEngine.Object) return (UnityEngine.Object)v == null ? "null" : (((UnityEngine.Object)v).name + Values(v)).TrimStart();
 		if (v is iGUIContent) return "\"" + ((iGUIContent)v).text + "\"";
 		if (v is string) return "\"" + v + "\"";
 		if (v is IEnumerable)
@@ -126,13 +151,21 @@ public static class Commands
 		return v == null ? "null" : Convert.ToString(v, CultureInfo.InvariantCulture);
 	}
 
-	// What the player sees: the iGUI elements shown, what OnGUI drew, and the log since the last look.
+	// A material's or physic material's values (colour, texture, tiling and offset; friction, bounciness...).
+	static string Values(object v)
+	{
+		if (!(v is Material || v is PhysicMaterial)) return "";
+		return " {" + string.Join(", ", v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly).Select(f => f.Name + " " + Show(f.GetValue(v)))) + "}";
+	}
+
+	// What the player sees: the iGUI elements shown, what OnGUI drew, the sound and quality settings, and the log since the last look.
 	public static string ScreenText()
 	{
 		StringBuilder s = new StringBuilder("iGUI:\n");
 		foreach (iGUIRoot r in iGUIRoot.Live()) Shown(r.transform, 1, s);
 		s.AppendLine("OnGUI:");
 		foreach (string d in GUI.drawn) s.AppendLine("  " + d);
+		s.AppendLine("settings: volume " + Show(AudioListener.volume) + ", quality " + QualitySettings.GetQualityLevel() + ", anti-aliasing " + QualitySettings.antiAliasing);
 		s.AppendLine("log:");
 		if (logShown > Engine.log.Count) logShown = 0;
 		for (; logShown < Engine.log.Count; logShown++) s.AppendLine("  " + Engine.log[logShown]);

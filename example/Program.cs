@@ -11,7 +11,7 @@ public static class Program
 		Scenes.Register();
 		Engine.Reset();
 		Engine.LoadLevel("Menu");
-		Console.WriteLine("Loaded Menu. Commands: frames N, key K, hold K, release K, axis NAME VALUE, tap NAME, press NAME, lift NAME, click NAME, set NAME VALUE, aim NAME, dump NAME, screen");
+		Console.WriteLine("Loaded Menu. Commands: frames N, key K, hold K, release K, axis NAME VALUE, tap NAME, press NAME, drag NAME DX DY, lift NAME, click NAME, set NAME VALUE, aim NAME, dump NAME, screen, platform Android");
 		int urls = 0;
 		string line;
 		while (!Engine.quitRequested && (line = Console.ReadLine()) != null)

@@ -129,7 +129,8 @@ public static partial class Scenes
 		iGUICode_OnlyBegin code = ui.AddComponent<iGUICode_OnlyBegin>();
 		ui.AddComponent<iGUIRoot>();
 		code.pathEditor = GameFolder;
-		code.KeyBoard = true;
+		code.pathAndroid = GameFolder;
+		code.KeyBoard = Application.platform != RuntimePlatform.Android;
 
 		// Weapons under the camera; SwitchGun shows one of them (slots in GunsGui order).
 		GameObject holder = Child(eyes, "Weapons", Vector3.zero);

@@ -42,12 +42,14 @@ public static partial class Scenes
 		iGUICode_Menu code = ui.AddComponent<iGUICode_Menu>();
 		ui.AddComponent<iGUIRoot>();
 		code.pathEditor = GameFolder;
+		code.pathAndroid = GameFolder;
 		code.LevelLoad = "OnlyBegin";
 		code.RandomPicture = true;
 		code.Picture = new[] { Blank("Picture1"), Blank("Picture2"), Blank("Picture3") };
 
 		StartCreatingDirectory download = new GameObject("Download").AddComponent<StartCreatingDirectory>();
 		download.pathEditor = GameFolder;
+		download.pathAndroid = GameFolder;
 		download.WriteReadme = true;
 		download.directory = new[] { "Models", "Ragdolls", "Textures", "Saves", "Emitter", "Screenshots" };
 		download.directoryInfo = new[] { "Put model packs (*.tb2m) here.", "Put ragdoll packs (*.tb2r) here.", "Put textures (*.png) here.", "Saved games (*.tb2).", "Put emitters (*.tb2e) here.", "Screenshots taken with F12." };
@@ -58,6 +60,8 @@ public static partial class Scenes
 		loadModels.tag = "LoadModels";
 		loadModels.AddComponent<AssetsBundleLoadModels>().pathEditor = GameFolder;
 		loadModels.AddComponent<AssetsBundleLoadRagdolls>().pathEditor = GameFolder;
+		loadModels.GetComponent<AssetsBundleLoadModels>().pathAndroid = GameFolder;
+		loadModels.GetComponent<AssetsBundleLoadRagdolls>().pathAndroid = GameFolder;
 		code.LoadModels = loadModels;
 
 		Engine.FlushAwake();

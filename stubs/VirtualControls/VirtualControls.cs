@@ -52,7 +52,7 @@ public class VCAnalogJoystickGuiTexture : VCAnalogJoystickBase
 	const int MouseFinger = -100;
 	int finger = int.MinValue;
 
-	// The finger (or mouse) that began on the texture drives it until lifted.
+	// The finger (or else the mouse, which a phone moves with its touches) that began on the texture drives it until lifted.
 	void Update()
 	{
 		GUITexture tex = guiTexture;
@@ -63,9 +63,9 @@ public class VCAnalogJoystickGuiTexture : VCAnalogJoystickBase
 		if (at == null)
 		{
 			finger = int.MinValue;
-			if (tex != null && tex.enabled && Input.GetKeyDown(KeyCode.Mouse0) && tex.HitTest(Input.mousePosition)) { finger = MouseFinger; at = Input.mousePosition; }
 			foreach (Touch t in Input.touches)
 				if (at == null && tex != null && tex.enabled && t.phase == TouchPhase.Began && tex.HitTest(t.position)) { finger = t.fingerId; at = t.position; }
+			if (at == null && tex != null && tex.enabled && Input.GetKeyDown(KeyCode.Mouse0) && tex.HitTest(Input.mousePosition)) { finger = MouseFinger; at = Input.mousePosition; }
 		}
 		if (at == null) { axisX = axisY = 0f; return; }
 		Rect r = tex.GetScreenRect();

@@ -42,17 +42,23 @@ public class GamePlayTests : GameTest
 		Engine.Frame();
 		Run("axis Mouse X 0");
 		Assert.Equal(30f, player.eulerAngles.y, 3);
-		TouchLook look = eyes.GetComponent<TouchLook>();
-		look.KeyBoard = false;
-		Input.PlaceTouch(1, new Vector2(160, 160));
-		Input.PlaceTouch(2, new Vector2(900, 300));
-		Engine.Frame();
-		Assert.Equal(1, look.moveFingerId);
-		Input.PlaceTouch(1, new Vector2(400, 160));
-		Input.PlaceTouch(2, new Vector2(910, 300));
-		Engine.Frame();
-		Assert.Equal(26f, player.eulerAngles.y, 3);
-		Input.LiftTouch(1);
+		// On the phone: the joystick finger walks without turning the view, a finger on the open screen turns it.
+		Engine.Reset();
+		Run("platform Android");
+		Play();
+		player = GameObject.Find("Player").transform;
+		TouchLook look = player.Find("PlayerCamera").GetComponent<TouchLook>();
+		Run("press Joystick");
+		Run("drag Joystick 0 60");
+		Engine.Frames(10);
+		Assert.NotEqual(-1, look.moveFingerId);
+		Assert.InRange(player.position.z, 0.6f, 0.8f);
+		Assert.Equal(0f, player.position.x, 3);
+		Assert.Equal(0f, player.eulerAngles.y, 3);
+		Run("press 900,300");
+		Assert.Equal("dragged 900,300", Run("drag 900,300 10 0"));
+		Assert.Equal(356f, player.eulerAngles.y, 3);
+		Run("lift Joystick");
 		Engine.Frames(2);
 		Assert.Equal(-1, look.moveFingerId);
 	}
@@ -230,19 +236,17 @@ public class GamePlayTests : GameTest
 		Run("tap KeysButton");
 		Engine.Frames(60);
 		Assert.True(keys.OpenClose == 1 && !keys.Key9.guiTexture.enabled);
-		// Started again with touch controls: KeyBoard off before the scene's first Start.
+		// Started again on the phone: the keys answer fingers.
 		Engine.Reset();
-		OpenMenu();
-		Run("click Play");
-		Engine.Frame();
-		iGUICode_OnlyBegin.getInstance().KeyBoard = false;
-		Engine.Frames(60);
+		Run("platform Android");
+		Play();
 		keys = Find<KeysManager>("KeysButton");
 		Run("tap KeysButton");
 		Engine.Frames(60);
 		Run("press Key1");
+		Run("press Key3");
 		Engine.Frame();
-		Assert.True(keys.Key1.Active);
+		Assert.True(keys.Key1.Active && keys.Key3.Active && !keys.Key2.Active);
 		Run("lift Key1");
 		Engine.Frame();
 		Assert.False(keys.Key1.Active);
