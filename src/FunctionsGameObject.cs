@@ -184,4 +184,19 @@ public class FunctionsGameObject : MonoBehaviour {
 		}
 		transform.collider.material = material;
 	}
+	// FPSDragObject's messages: while held the body is kept at the anchor with the holder's rotation, and
+	// on release it is let go with the push as its velocity.
+	public void TakeObject(){
+		rigidbody.isKinematic = true;
+	}
+	public void SetAparams(Vector3 anchor){
+		transform.position = anchor;
+	}
+	public void SetRparams(Quaternion rotation){
+		transform.rotation = rotation;
+	}
+	public void LeaveObject(Vector3 push){
+		rigidbody.isKinematic = false;
+		rigidbody.velocity = push;
+	}
 }
