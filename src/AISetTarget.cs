@@ -89,13 +89,15 @@ public class AISetTarget : MonoBehaviour
 	
 	void SetTarget()
 	{
-		if(targets[0] != null)
+		if(targets.Count > 0)
 		{
 			currentTarget = targets[0].target;
 		}
 		else
 		{
 			currentTarget = null;
+			aiController.target = aiController.otherTargetPoint = null;
+			return;
 		}
 		
 		aiController.target = currentTarget;
