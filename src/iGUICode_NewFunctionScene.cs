@@ -369,10 +369,6 @@ public class iGUICode_NewFunctionScene : MonoBehaviour {
 	public void Standart_Click (iGUIButton caller) {
 		NPCsBox.enabled = false;
 		StandartContainer.enabled = true;
-	}
-	public void StandartBack_Click (iGUIButton caller) {
-		NPCsBox.enabled = true;
-		StandartContainer.enabled = false;
 		// The icon grid is built only once. The flag is set even when there are no icons.
 		if(!NPCsStandartUpdate){
 			int a = 0;
@@ -408,6 +404,10 @@ public class iGUICode_NewFunctionScene : MonoBehaviour {
 			}
 		}
 		NPCsStandartUpdate = true;
+	}
+	public void StandartBack_Click (iGUIButton caller) {
+		NPCsBox.enabled = true;
+		StandartContainer.enabled = false;
 	}
 	public void CreateStandartNPCs (iGUIElement caller){
 		print(caller.label.text);
