@@ -240,7 +240,7 @@ public static partial class Scenes
 		GameObject dead = new GameObject("DeadCamera");
 		dead.AddComponent<Camera>().fieldOfView = 70;
 		dead.AddComponent<AudioListener>();
-		dead.AddComponent<DeadCamera>();
+		dead.AddComponent<DeadCamera>().timer = 3;
 		fps.dead = Engine.Prefab(dead);
 
 		GameObject manager = new GameObject("GameManager");
@@ -267,8 +267,9 @@ public static partial class Scenes
 		code.PrimitivesObjectsIcon = new Texture[] { Blank("CubeIcon"), Blank("SphereIcon"), Blank("CylinderIcon") };
 		code.NPCsStandartObjects = tool.NPCsSpawnerPrefab.GetComponent<SpawnerEnemy>().Enemys;
 		code.NPCsStandartObjectsIcon = new Texture[] { Blank("ZombieIcon"), Blank("SoldierIcon") };
-		code.VehiclesStandart = new[] { Engine.Prefab(Car("Car", Vector3.zero)) };
-		code.VehiclesStandartIcon = new Texture[] { Blank("CarIcon") };
+		code.VehiclesStandart = new[] { Engine.Prefab(Car("Car", Vector3.zero)), Engine.Prefab(Car("CarFWD", Vector3.zero, VehicleBehaviourScripts.EventDrive.FWD)),
+			Engine.Prefab(Car("CarRWD", Vector3.zero, VehicleBehaviourScripts.EventDrive.RWD)) };
+		code.VehiclesStandartIcon = new Texture[] { Blank("CarIcon"), Blank("CarFWDIcon"), Blank("CarRWDIcon") };
 		code.RagdollModels = new[] { Engine.Prefab(Ragdoll()) };
 		code.RagdollModelsTexture = new Texture[] { Blank("RagdollIcon") };
 
@@ -456,8 +457,8 @@ public static partial class Scenes
 		return g;
 	}
 
-	// A car: body, four wheels, and the seat (trigger, camera and EnterInCar).
-	static GameObject Car(string name, Vector3 position)
+	// A car (all-wheel drive unless told): body, four wheels, and the seat (trigger, camera and EnterInCar).
+	static GameObject Car(string name, Vector3 position, VehicleBehaviourScripts.EventDrive drive = VehicleBehaviourScripts.EventDrive.AWD)
 	{
 		GameObject car = new GameObject(name);
 		car.transform.position = position;
@@ -468,6 +469,7 @@ public static partial class Scenes
 		engine.clip = Clip("Engine");
 		engine.loop = true;
 		VehicleBehaviourScripts v = car.AddComponent<VehicleBehaviourScripts>();
+		v.Drive = drive;
 		v.colliderFL = Wheel(car, "FL", new Vector3(-0.9f, -0.3f, 1.4f), out v.wheelFL);
 		v.colliderFR = Wheel(car, "FR", new Vector3(0.9f, -0.3f, 1.4f), out v.wheelFR);
 		v.colliderRL = Wheel(car, "RL", new Vector3(-0.9f, -0.3f, -1.4f), out v.wheelRL);
