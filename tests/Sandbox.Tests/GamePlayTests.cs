@@ -58,7 +58,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void G13_ExplosionHurtsShowsHitAndDeathRespawnsAtSpawnOnce()
+	public void G13_ExplosionHurtsShowsHitAndDeathCameraRespawnsAtSpawnOnceAfterItsSeconds()
 	{
 		iGUICode_OnlyBegin code = Play();
 		FPSController fps = Find<FPSController>("Player");
@@ -76,7 +76,9 @@ public class GamePlayTests : GameTest
 		Engine.Frame();
 		Assert.True(fps.transform.position.y < -999);
 		Assert.Single(Object.FindObjectsOfType(typeof(DeadCamera)));
-		Engine.Frames(2);
+		Engine.Frames(140);
+		Assert.True(Object.FindObjectsOfType(typeof(DeadCamera)).Length == 1 && !fps.gameObject.activeSelf);
+		Engine.Frames(12);
 		Assert.Equal(GameObject.Find("Spawn").transform.position, fps.transform.position);
 		Assert.Equal(100, fps.height);
 		Assert.Empty(Object.FindObjectsOfType(typeof(DeadCamera)));
@@ -161,20 +163,31 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void G16_UseKeyHoldsThePropInSightAndReleasesIt()
+	public void G16_UseKeyHoldsThePropInSightInFrontOfThePlayerAndReleasesItWithAPush()
 	{
 		Play();
 		FPSDragObject drag = Find<FPSDragObject>("Player");
+		Transform player = drag.transform, cube = GameObject.Find("Cube").transform;
 		Run("aim Cube");
 		Run("key E");
 		Assert.Equal("Cube", drag.HoldObject.name);
+		Run("hold W");
+		Run("axis Mouse X 30");
+		Engine.Frame();
+		Run("axis Mouse X 0");
+		Engine.Frames(20);
+		Run("release W");
+		Assert.True(player.position.magnitude > 3 && cube.rigidbody.isKinematic);
+		Assert.Equal(30f, cube.eulerAngles.y, 3);
+		Assert.Equal(drag.distancecamera, Vector3.Dot(cube.position - player.position, player.forward), 3);
 		Run("key E");
 		Engine.Frame();
 		Assert.Null(drag.HoldObject);
+		Assert.True(cube.rigidbody.velocity == player.forward * 2 && !cube.rigidbody.isKinematic);
 	}
 
 	[Fact]
-	public void G17_PlayerGetsInTheCarInsideItsTriggerDrivesAndGetsOut()
+	public void G17_PlayerGetsInTheCarInsideItsTriggerDrivesAndGetsOutAndEachGridCarPowersItsWheels()
 	{
 		iGUICode_OnlyBegin code = Play();
 		code.Version = iGUICode_OnlyBegin.TypeGame.Full;
@@ -198,11 +211,9 @@ public class GamePlayTests : GameTest
 		Run("lift Stop");
 		Run("lift Forward");
 		Run("lift Left");
-		car.Drive = VehicleBehaviourScripts.EventDrive.FWD;
 		car.colliderFL.rpm = car.colliderFR.rpm = 300;
-		Run("hold S");
 		Engine.Frame();
-		Assert.Equal(new[] { -150f, -150f, 1.5f }, new[] { car.colliderFL.motorTorque, car.colliderFR.motorTorque, car.audio.pitch });
+		Assert.Equal(1.5f, car.audio.pitch);
 		Assert.Equal(0.4f, car.wheelFL.position.y, 3);
 		Run("tap EnterOuputCar");
 		Assert.InRange(Vector3.Distance(car.transform.position + new Vector3(0, 2, 0), GameObject.Find("Player").transform.position), 0, 0.1f);
@@ -211,6 +222,23 @@ public class GamePlayTests : GameTest
 		Run("hold A");
 		Engine.Frames(40);
 		Assert.Equal(-5f, button.position.y);
+		Run("release A");
+		// The vehicle grid's front- and rear-wheel drive cars (after its all-wheel drive one, as the scene's car)
+		// power their own pair of wheels (FL, FR, RL, RR) from the Vertical axis.
+		float[][] powered = { new[] { 150f, 150f, 0f, 0f }, new[] { 0f, 0f, 150f, 150f } };
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject made = (GameObject)Object.Instantiate(code.VehiclesStandart[i + 1], GameObject.Find("Player").transform.position, Quaternion.identity);
+			VehicleBehaviourScripts v = made.GetComponent<VehicleBehaviourScripts>();
+			Engine.Frame();
+			Run("tap EnterOuputCar");
+			Run("hold W");
+			Engine.Frame();
+			Assert.Equal(powered[i], new[] { v.colliderFL.motorTorque, v.colliderFR.motorTorque, v.colliderRL.motorTorque, v.colliderRR.motorTorque });
+			Run("release W");
+			Run("tap EnterOuputCar");
+			Object.Destroy(made);
+		}
 	}
 
 	[Fact]
@@ -249,7 +277,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void G19_NpcTargetsPlayerWalksToItTakesCollisionDamageAndAnnouncesItsEnd()
+	public void G19_NpcTargetsPlayerWaitsWhileItIsInTheCarTakesCollisionDamageAndAnnouncesItsEnd()
 	{
 		Play();
 		GameObject npc = GameObject.Find("NPC");
@@ -260,6 +288,18 @@ public class GamePlayTests : GameTest
 		float far = Vector3.Distance(npc.transform.position, ai.target.position);
 		Engine.Frames(10);
 		Assert.Equal(far - 0.4f, Vector3.Distance(npc.transform.position, ai.target.position), 2);
+		// In the car the player is inactive: the NPC has no target and waits; out of the car it follows again.
+		Run("hold D");
+		Engine.Frames(30);
+		Run("release D");
+		Run("tap EnterOuputCar");
+		Vector3 waits = npc.transform.position;
+		Engine.Frames(10);
+		Assert.True(ai.target == null && ai.otherTargetPoint == null && npc.transform.position == waits);
+		Assert.DoesNotContain(Engine.log, l => l.Contains("Exception"));
+		Run("tap EnterOuputCar");
+		Assert.Equal(point, ai.otherTargetPoint);
+		Assert.NotEqual(waits, npc.transform.position);
 		GameObject rock = new GameObject("Rock");
 		rock.AddComponent<BoxCollider>();
 		rock.AddComponent<Rigidbody>();

@@ -287,8 +287,10 @@ public class SmallScriptTests : GameTest
 		Assert.Equal(new[] { "Stone", "Wood" }, code.TextureDropDown.options.Select(o => o.text).OrderBy(t => t));
 		Assert.All(code.TextureDropDown.options, o => Assert.Equal(o.text, o.image.name));
 		code.Standart.Click();
+		Assert.True(code.StandartContainer.enabled && !code.NPCsBox.enabled);
+		Assert.Equal(12, code.StandartScroll.GetComponentsInChildren<iGUIImage>().Length);
 		code.StandartBack.Click();
-		code.StandartBack.Click();
+		code.Standart.Click();
 		iGUIImage[] icons = code.StandartScroll.GetComponentsInChildren<iGUIImage>();
 		Assert.Equal(12, icons.Length);
 		Assert.Equal(2f, code.StandartScroll.areaHeight);
