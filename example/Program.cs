@@ -20,6 +20,7 @@ public static class Program
 			if (answer.Length > 0) Console.WriteLine(answer);
 			for (; urls < Engine.openedUrls.Count; urls++) Console.WriteLine("opened: " + Engine.openedUrls[urls]);
 		}
+		Engine.Quit();
 		if (Engine.quitRequested) Console.WriteLine("quit");
 		return 0;
 	}

@@ -33,7 +33,7 @@ public class FPSController : MonoBehaviour {
         
         if (Input.GetKeyDown(KeyCode.F9))
 	    {
-	        LevelSerializer.LoadSavedLevelFromFile("test.tb2", "C:/IxvovexBox2/Saves");
+	        LevelSerializer.LoadObjectTreeFromFile("C:/IxvovexBox2/Saves/2.tb2m");
 	    }
         
         if (time > 0)

@@ -235,6 +235,7 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
+		internal bool kept;
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done, endOfFrame;
 		internal float resumeAt;
@@ -353,7 +354,8 @@ namespace UnityEngine
 				destroyQueue.Remove(d);
 				DestroyNow(d.Key);
 			}
-			if (levelToLoad != null)
+			if (quitRequested) Quit();
+			else if (levelToLoad != null)
 			{
 				string level = levelToLoad;
 				levelToLoad = null;
@@ -363,6 +365,12 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			Time.realtimeSinceStartup += Time.fixedDeltaTime;
 			Time.frameCount++;
+		}
+
+		// Ends the game as Unity does on quitting: every object is disabled and destroyed (OnDisable, OnDestroy).
+		public static void Quit()
+		{
+			foreach (GameObject g in LiveObjects().Where(o => o.transform.parent == null).ToArray()) DestroyNow(g);
 		}
 
 		// A press of the left mouse button sends OnMouseDown to the object under the pointer.

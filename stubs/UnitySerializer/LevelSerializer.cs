@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.Json.Nodes;
 using UnityEngine;
@@ -22,7 +23,13 @@ public static class DelegateSupport
 
 public static class ExtendedCoroutines
 {
-	public static Coroutine StartExtendedCoroutine(this MonoBehaviour behaviour, IEnumerator routine) { return behaviour.StartCoroutine(routine); }
+	// The routine is kept with a saved level and resumed after a load.
+	public static Coroutine StartExtendedCoroutine(this MonoBehaviour behaviour, IEnumerator routine)
+	{
+		Coroutine c = behaviour.StartCoroutine(routine);
+		c.kept = true;
+		return c;
+	}
 }
 
 public class UniqueIdentifier : MonoBehaviour
@@ -43,7 +50,9 @@ public class UniqueIdentifier : MonoBehaviour
 }
 
 // A save: {"level": name, "objects": [...]}, parents before their children. Each object: id, prefab, path, name, tag, layer,
-// active, parent (Id) or parentPath, local pos/rot/scale, renderer colour, and its components with their saved fields.
+// active, parent (Id) or parentPath, local pos/rot/scale, renderer colour and texture, and its components with their saved fields
+// and kept routines (those started by StartExtendedCoroutine or run by a MonoBehaviourEx): each routine's iterators, outermost
+// first, with their state machine's fields.
 public static class LevelSerializer
 {
 	static bool loading;
@@ -66,7 +75,7 @@ public static class LevelSerializer
 	public static void LoadSavedLevelFromFile(string file, string folder) { Load(File.ReadAllText(Path.Combine(folder, file)), true); }
 
 	// Makes the saved objects in the current scene at once; the callback gets the first of them.
-	public static void LoadObjectTreeFromFile(string path, Action<GameObject> callback)
+	public static void LoadObjectTreeFromFile(string path, Action<GameObject> callback = null)
 	{
 		Runner().StartCoroutine(Done());
 		loading = true;
@@ -138,15 +147,16 @@ public static class LevelSerializer
 			if (pu != null) o["parent"] = pu.Id;
 			else o["parentPath"] = PathOf(t.parent);
 		}
-		if (g.renderer != null) o["color"] = Node(g.renderer.material.color);
+		if (g.renderer != null) { o["color"] = Node(g.renderer.material.color); o["texture"] = Node(g.renderer.material.mainTexture); }
 		JsonArray comps = new JsonArray();
 		foreach (Component c in g.components.Skip(1).Where(c => !(c is UniqueIdentifier)))
 		{
-			JsonObject fields = new JsonObject();
-			JsonNode n;
-			if (c is MonoBehaviour) foreach (FieldInfo f in Fields(c.GetType())) if (Enc(f.GetValue(c), out n)) fields[f.Name] = n;
-			JsonObject e = new JsonObject { ["type"] = c.GetType().FullName, ["fields"] = fields };
+			MonoBehaviour b = c as MonoBehaviour;
+			JsonObject e = Entry(c, (object)b != null ? Fields(c.GetType()) : new FieldInfo[0]);
 			if (c is Behaviour) e["enabled"] = ((Behaviour)c).enabled;
+			if ((object)b != null)
+				e["routines"] = new JsonArray(b.routines.Where(r => !r.done && (r.kept || b is MonoBehaviourEx))
+					.Select(r => (JsonNode)new JsonArray(r.stack.Reverse().Select(i => (JsonNode)Entry(i, i.GetType().GetFields(Declared))).ToArray())).ToArray());
 			comps.Add(e);
 		}
 		o["components"] = comps;
@@ -195,18 +205,49 @@ public static class LevelSerializer
 				Type type = Engine.FindType((string)e["type"]);
 				Component c = g.components.FirstOrDefault(x => x.GetType() == type && !kept.Contains(x)) ?? g.AddComponent(type);
 				kept.Add(c);
-				foreach (KeyValuePair<string, JsonNode> p in (JsonObject)e["fields"])
-				{
-					FieldInfo f = Fields(type).First(x => x.Name == p.Key);
-					f.SetValue(c, Dec(p.Value, f.FieldType, f.GetValue(c), made));
-				}
+				Fill(c, e, Fields(type), made);
 				if (e["enabled"] != null) ((Behaviour)c).enabled = (bool)e["enabled"];
+				if (e["routines"] != null) foreach (JsonArray routine in (JsonArray)e["routines"]) Resume((MonoBehaviour)c, routine, made);
 			}
 			foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().Where(b => !(b is UniqueIdentifier) && !kept.Contains(b)).ToArray()) Object.DestroyImmediate(b);
 			if (o["color"] != null && g.renderer != null) g.renderer.material.color = (Color)Dec(o["color"], typeof(Color), null, made);
+			if (o["texture"] != null && g.renderer != null) g.renderer.material.mainTexture = (Texture2D)Dec(o["texture"], typeof(Texture2D), null, made);
 			g.SetActive((bool)o["active"]);
 		}
 		return first;
+	}
+
+	// An object's type and the values of those fields that can be saved; Fill sets them again.
+	static JsonObject Entry(object target, IEnumerable<FieldInfo> fields)
+	{
+		JsonObject values = new JsonObject();
+		JsonNode n;
+		foreach (FieldInfo f in fields) if (Enc(f.GetValue(target), out n)) values[f.Name] = n;
+		return new JsonObject { ["type"] = target.GetType().FullName, ["fields"] = values };
+	}
+
+	static void Fill(object target, JsonNode entry, IEnumerable<FieldInfo> fields, Dictionary<string, GameObject> made)
+	{
+		foreach (KeyValuePair<string, JsonNode> p in (JsonObject)entry["fields"])
+		{
+			FieldInfo f = fields.First(x => x.Name == p.Key);
+			f.SetValue(target, Dec(p.Value, f.FieldType, f.GetValue(target), made));
+		}
+	}
+
+	// A kept routine goes on from where it was saved: its iterators are made again with their saved state, and it runs from the next frame.
+	static void Resume(MonoBehaviour owner, JsonArray saved, Dictionary<string, GameObject> made)
+	{
+		Coroutine r = new Coroutine { owner = owner, kept = true };
+		foreach (JsonNode e in saved)
+		{
+			Type type = Engine.FindType((string)e["type"]);
+			object i = RuntimeHelpers.GetUninitializedObject(type);
+			Fill(i, e, type.GetFields(Declared), made);
+			r.stack.Push((IEnumerator)i);
+		}
+		owner.routines.Add(r);
+		Engine.coroutines.Add(r);
 	}
 
 	// A script's saved fields, as Unity's: public, [SerializeField] or [SerializeThis], not [NonSerialized].

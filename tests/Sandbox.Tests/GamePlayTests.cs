@@ -291,15 +291,15 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void G20_F6QuickSavesAndF9LoadsItBack()
+	public void G20_F6QuickSavesF9LoadsTheObjectTree()
 	{
 		Play();
 		GameObject.Find("Cube").transform.position = new Vector3(1, 2, 3);
 		Run("key F6");
-		Assert.True(File.Exists("C:/IxvovexBox2/Saves/test.tb2"));
+		File.Move("C:/IxvovexBox2/Saves/test.tb2", "C:/IxvovexBox2/Saves/2.tb2m");
 		GameObject.Find("Cube").transform.position = Vector3.zero;
 		Run("key F9");
-		Assert.Equal(new Vector3(1, 2, 3), GameObject.Find("Cube").transform.position);
+		Assert.Equal(new[] { Vector3.zero, new Vector3(1, 2, 3) }, Engine.LiveObjects().Where(g => g.name == "Cube").Select(g => g.transform.position));
 		Find<FPSController>("Player").enabled = false;
 		new GameObject("QuickSave").AddComponent<Test2>();
 		GameObject.Find("Cube").transform.position = new Vector3(4, 5, 6);

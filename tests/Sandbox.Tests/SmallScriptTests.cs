@@ -92,9 +92,10 @@ public class SmallScriptTests : GameTest
 		LevelSerializer.SerializeLevelToFile("s3", "Saves");
 		LevelSerializer.LoadSavedLevelFromFile("s3.tb2", "Saves");
 		Engine.Frames(20);
-		Assert.Equal(fade, Find<Renderer>("Fade").material.color);
-		Assert.Equal(scale, GameObject.Find("Scale").transform.localScale);
+		Assert.InRange(fade.r - Find<Renderer>("Fade").material.color.r, 0.1f, 0.14f);
+		Assert.InRange(GameObject.Find("Scale").transform.localScale.x - scale.x, 0.4f, 0.6f);
 		Assert.Equal(png, ((Texture2D)Private(Find<CreateTexture>("Texture"), "texture")).EncodeToPNG());
+		Assert.Equal(png, ((Texture2D)Find<Renderer>("Texture").material.mainTexture).EncodeToPNG());
 		Assert.Equal(children, Children());
 		Assert.Equal(data, Find<AdditionalDataStorage>("Data").data.value);
 		Assert.Equal(name, Object.FindObjectOfType(typeof(RenameObject)).name);
@@ -133,14 +134,17 @@ public class SmallScriptTests : GameTest
 		counter.Text = counter.gameObject.AddComponent<TextMesh>();
 		Engine.Frame();
 		Assert.Equal("02:00:00", counter.Text.text);
-		Engine.Frames(100);
-		counter.gameObject.SetActive(false);
+		Engine.Frames(148);
+		Application.Quit();
+		Engine.Frame();
+		Assert.Null(GameObject.Find("Clock"));
 		Engine.Reset();
-		Assert.Equal(new[] { 2f, 0f }, new[] { PlayerPrefs.GetFloat("TimeHours", 0), PlayerPrefs.GetFloat("TimeMinutes", -1) });
 		counter = Make<TimeCounter>("Clock");
 		counter.Text = counter.gameObject.AddComponent<TextMesh>();
 		Engine.Frame();
-		Assert.Equal("02:00:02", counter.Text.text);
+		Assert.Equal("02:00:03", counter.Text.text);
+		Engine.Frames(50);
+		Assert.Equal("02:00:04", counter.Text.text);
 	}
 
 	[Fact]
