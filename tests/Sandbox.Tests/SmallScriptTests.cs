@@ -103,8 +103,6 @@ public class SmallScriptTests : GameTest
 		Assert.Contains("Label: Hello " + Color.red, GUI.drawn);
 	}
 
-	// Blocked: LevelSerializer restores the level before the rebuilt objects' Start, and ChangeColor.Start (no
-	// IsDeserializing check) then draws a new colour. Restoring a frame after LoadLevel makes this pass.
 	[Fact]
 	public void S3_ChangeColorKeepsItsColourOverSaveAndLoad()
 	{
