@@ -76,15 +76,15 @@ public class Balloons : MonoBehaviour {
 		LineOn = true;
 	}
 	/// <summary>
-	/// When the hinge loses its body, the anchor is always destroyed. The balloon itself goes only
-	/// once the one second delay has passed.
+	/// When the hinge loses its body, the balloon and its anchor go together once the one second
+	/// delay has passed, so the anchor's hinge is never read after it is destroyed.
 	/// </summary>
 	void Update () {
 		if(!rrr.connectedBody){
 			if(DestroyOn){
 				Destroy (gameObject);
+				Destroy (BalloonsPoint.gameObject);
 			}
-			Destroy (BalloonsPoint.gameObject);
 		}
 	}
 	public void ApplyDamage (float info){

@@ -20,8 +20,8 @@ public class Dynamite : MonoBehaviour {
 		if(Key.PressBeganThisFrame){
 			DelayTime = true;
 		}
-		// While DestroyObj is false the object stays, so an explosion is spawned on every frame
-		// after the delay runs out.
+		// While DestroyObj is false the object stays, but it explodes only once: the script
+		// turns itself off after the explosion.
 		if(Delay < 0){
 			GameObject g = Instantiate(DestroyExplosion, transform.position, Quaternion.identity) as GameObject;
 			DynamiteExplosion d = g.GetComponent<DynamiteExplosion>();
@@ -29,6 +29,7 @@ public class Dynamite : MonoBehaviour {
 			if(DestroyObj){
 				Destroy(gameObject);
 			}
+			enabled = false;
 		}
 	}
 	

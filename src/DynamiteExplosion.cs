@@ -21,10 +21,10 @@ public class DynamiteExplosion : MonoBehaviour {
 			hit.rigidbody.AddExplosionForce(explosionDamage * 20, explosionPos, explosionRadius, 3);
 			
 			// Falloff is 1 at the centre and 0 at the radius. Colliders whose pivot lies outside
-			// the sphere give a negative value, and Abs turns that positive again. At 2.5 of
-			// radius 5 the damage is 50.
+			// the sphere give a negative value, which counts as no damage. At 2.5 of radius 5 the
+			// damage is 50.
 			float ms = 1 - Vector3.Distance(explosionPos, hit.transform.position) / explosionRadius;
-			hit.collider.SendMessage("ApplyDamage", Mathf.Abs(ms * 100), SendMessageOptions.DontRequireReceiver);
+			hit.collider.SendMessage("ApplyDamage", Mathf.Max(ms * 100, 0), SendMessageOptions.DontRequireReceiver);
 		}
 		Destroy(gameObject, TimerDestroy);
 	}

@@ -130,6 +130,7 @@ IEnumerator DragObject()
 		lAnchor.z = Mathf.Clamp(distancecamera, 0, 500);
 		if (!HoldObject)
 		{
+			LostObjectTooFar();
 			break;
 		}
 		HoldObject.SendMessage("SetAparams", transform.TransformPoint(lAnchor), SendMessageOptions.DontRequireReceiver);

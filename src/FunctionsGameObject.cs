@@ -11,6 +11,7 @@ public class FunctionsGameObject : MonoBehaviour {
 	public bool Rotatebool;
 	public Vector3 RotateVector3;
 	public bool NoCollider;
+	ArrayList IgnoredColliders = new ArrayList();
 	public bool TranslateBool;
 	public Vector3 TranslateVector3;
 	public bool ForceBool;
@@ -72,6 +73,7 @@ public class FunctionsGameObject : MonoBehaviour {
 			// Layer 12 collisions are kept even while colliders are switched off.
 			if(collision.gameObject.layer != 12){
 				Physics.IgnoreCollision(collision.collider, collider);
+				IgnoredColliders.Add(collision.collider);
 			}
 		}
 		else if(collision.gameObject.CompareTag("Enemy")){
@@ -89,12 +91,19 @@ public class FunctionsGameObject : MonoBehaviour {
 		}
 		else{
 			// Layers 0 to 7 are built in. Only named user layers 8 to 31 have their collision with
-			// this layer turned back on.
+			// this layer turned back on (an unnamed layer's name is empty).
 			for(int l = 8; l < 32; l++){
-				if(LayerMask.LayerToName(l) != null){
+				if(LayerMask.LayerToName(l) != ""){
 					Physics.IgnoreLayerCollision(l, gameObject.layer, false);
 				}
 			}
+			// The colliders ignored one by one while colliders were off collide again.
+			foreach(Collider c in IgnoredColliders){
+				if(c){
+					Physics.IgnoreCollision(c, collider, false);
+				}
+			}
+			IgnoredColliders.Clear();
 			NoCollider = false;
 		}
 	}

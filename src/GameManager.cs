@@ -68,7 +68,7 @@ public class GameManager : MonoBehaviour {
 	}
 	IEnumerator CreateScreenShot(){
 	    	
-		string Data = System.DateTime.Now.ToString("dd.MM.yy_hh.mm.ss");
+		string Data = System.DateTime.Now.ToString("dd.MM.yy_HH.mm.ss");
 		// Size is read before the wait so the buffer matches the capture rectangle.
 		int width = Screen.width;
 		int height = Screen.height;
@@ -80,6 +80,7 @@ public class GameManager : MonoBehaviour {
 		newTex.Apply();
 		
 		byte[] bytes = newTex.EncodeToPNG();
+		Destroy(newTex);
 		
 		// The folder is not created here; WriteAllBytes throws if it is missing.
 		System.IO.File.WriteAllBytes(

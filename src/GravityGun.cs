@@ -133,8 +133,8 @@ Line.SetPosition(1, Point.transform.position);
 		if (Input.GetTouch(0).phase == TouchPhase.Moved)   
            	Point.transform.Rotate(new Vector3(Input.GetTouch(0).deltaPosition.y,-Input.GetTouch(0).deltaPosition.x,0),Space.World);
 				}
-		// Pinch distance is measured from where the second touch began, so each Moved frame adds
-		// the whole offset again: 150 pixels wider adds 0.5 every frame.
+		// Pinch distance is measured from the last frame's distance, so each Moved frame adds only
+		// its own change: 150 pixels wider adds 0.5 once.
 		if (Input.touches.Length == 2)
 				{
 		if (Input.GetTouch(1).phase == TouchPhase.Began)
@@ -144,6 +144,7 @@ Line.SetPosition(1, Point.transform.position);
 			    touchdistance = (Vector3.Distance(Input.GetTouch(1).position, touch2.position) - begintouchdistance)/300;
 				// The point's local z stays between 5.5 and 800 in both touch and mouse modes.
 				Point.transform.localPosition = new Vector3(Point.transform.localPosition.x, Point.transform.localPosition.y, Mathf.Clamp(Point.transform.localPosition.z + touchdistance,5.5f, 800));
+				begintouchdistance = Vector3.Distance(Input.GetTouch(1).position, touch2.position);
 				}
 				}
 		}

@@ -318,6 +318,7 @@ public class Pistol : MonoBehaviour
             yield break;
         if (numberOfClips > 0)
         {
+            isReloading = true;
         
         	if(Sniper)
         	{
@@ -330,14 +331,13 @@ public class Pistol : MonoBehaviour
 				animation.Play(ReloadAnim);
 			}
             
-            isReloading = true;
-            
             if(SoundPrefab == 1)
 				SourceSound.PlayOneShot(ReloadSound);
 				
             yield return new WaitForSeconds(reloadTime);
-            numberOfClips -= (bulletsLeft - bulletsPerClip);
-            bulletsPerClip = bulletsLeft;
+            int taken = Mathf.Min(bulletsLeft - bulletsPerClip, numberOfClips);
+            numberOfClips -= taken;
+            bulletsPerClip += taken;
         }
  
         isReloading = false;

@@ -53,12 +53,14 @@ public class SpawnerEnemy : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Called when a spawned enemy dies; freeing a slot restarts the chain if the spawner is on.
+	/// Called when a spawned enemy dies; freeing a slot restarts the chain if the spawner is on and
+	/// the chain had stopped at the full count (a running chain goes on by itself).
 	/// </summary>
 	public void KillEnemy()
 	{
 		NumberCreateEnemy -= 1;			
-		Haha();
+		if(NumberCreateEnemy == TotalCreateEnemy - 1)
+			Haha();
 	}
 	void Update () 
 	{	

@@ -22,11 +22,11 @@ public class TimeCounter : MonoBehaviour {
 		
 		seconds = seconds+Time.deltaTime;
 		
-		if(seconds>60){
+		if(seconds>=60){
 				minutes = minutes+1;
-				seconds=0;
+				seconds-=60;
 			}
-		if(minutes>60){
+		if(minutes>=60){
 				hours = hours+1;
 				minutes=0;
 			}

@@ -31,7 +31,10 @@ public class TouchBool : MonoBehaviour {
 	    ActiveUp=false;
 	}
 	
-	void FixedUpdate() {
+	/// <summary>
+	/// Run from Update, so every frame's Began and Ended touches are seen.
+	/// </summary>
+	void UpdateTouches() {
 		if(Editors == false){			
 			foreach (Touch touch in Input.touches) 
 			{
@@ -59,6 +62,7 @@ public class TouchBool : MonoBehaviour {
 	 
 	void Update () {
 		
+		UpdateTouches();
 		 if(Editors == true)
 		    {
 				// Keyboard mode recomputes all three flags from the key state every frame.

@@ -48,8 +48,8 @@ public class TouchLook : MonoBehaviour {
 			            	{
 			              	    moveFingerId = touch.fingerId;
 
-						       // Returning here also skips any later touches in this frame.
-						       return;//if a touch began on joystick then restrict camera movment with joystick
+						       // Only this touch is skipped; later touches in this frame still look around.
+						       continue;//if a touch is on joystick then restrict camera movment with joystick
 		                	}
 						//look around or camera movment
 							if(moveFingerId != touch.fingerId || moveFingerId == -1)//restrict look around movement on joy stick

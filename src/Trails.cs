@@ -44,5 +44,6 @@ public class Trails : MonoBehaviour {
 		var www = new WWW("file://" + TextureURL);
 		yield return www;
 		renderer.materials[0].mainTexture = www.texture;
+		www.Dispose();
 	}
 }

@@ -97,6 +97,9 @@ namespace UnityEngine
 
 		public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
 
+		// Nothing native is held here: the read bytes go with the object.
+		public void Dispose() { }
+
 		public Texture2D texture
 		{
 			get

@@ -251,8 +251,8 @@ namespace UnityEngine
 			return n;
 		}
 
-		// Unnamed layers give null (the table entry), which FunctionsGameObject.NoColliders tests for.
-		public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? layerNames[layer] : null; }
+		// Unnamed layers give an empty name, as in Unity.
+		public static string LayerToName(int layer) { return layer >= 0 && layer < 32 && layerNames[layer] != null ? layerNames[layer] : ""; }
 	}
 
 	public static class Mathf
@@ -264,6 +264,7 @@ namespace UnityEngine
 
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Min(float a, float b) { return a < b ? a : b; }
+		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static float Clamp(float value, float min, float max) { return value < min ? min : (value > max ? max : value); }
 		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }

@@ -251,7 +251,12 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public static void IgnoreCollision(Collider collider1, Collider collider2) { ignoredPairs.Add(Key(collider1.GetInstanceID(), collider2.GetInstanceID())); }
+		public static void IgnoreCollision(Collider collider1, Collider collider2) { IgnoreCollision(collider1, collider2, true); }
+		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore)
+		{
+			if (ignore) ignoredPairs.Add(Key(collider1.GetInstanceID(), collider2.GetInstanceID()));
+			else ignoredPairs.Remove(Key(collider1.GetInstanceID(), collider2.GetInstanceID()));
+		}
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
 		{
 			if (ignore) ignoredLayers.Add(Key(layer1, layer2));

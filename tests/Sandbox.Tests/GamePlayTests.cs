@@ -58,6 +58,11 @@ public class GamePlayTests : GameTest
 		Run("press 900,300");
 		Assert.Equal("dragged 900,300", Run("drag 900,300 10 0"));
 		Assert.Equal(356f, player.eulerAngles.y, 3);
+		// Both fingers move in one frame: the joystick finger walks and the other still turns the view.
+		Touch lookFinger = Input.touches.Last();
+		Input.PlaceTouch(lookFinger.fingerId, new Vector2(lookFinger.position.x + 10, lookFinger.position.y));
+		Run("drag Joystick 0 1");
+		Assert.Equal(352f, player.eulerAngles.y, 3);
 		Run("lift Joystick");
 		Engine.Frames(2);
 		Assert.Equal(-1, look.moveFingerId);
@@ -69,6 +74,10 @@ public class GamePlayTests : GameTest
 		iGUICode_OnlyBegin code = Play();
 		FPSController fps = Find<FPSController>("Player");
 		GameObject explosion = code.FunctionsWeapon.DynamitePrefab.GetComponent<Dynamite>().DestroyExplosion;
+		// The sphere touches the player's collider but not its centre: no damage.
+		Object.Instantiate(explosion, new Vector3(0, 1, -5.2f), Quaternion.identity);
+		Engine.Frames(10);
+		Assert.Equal(100, fps.height);
 		Object.Instantiate(explosion, new Vector3(0, 1, -2.5f), Quaternion.identity);
 		Engine.Frames(10);
 		Assert.Equal(50, fps.height);
@@ -129,6 +138,14 @@ public class GamePlayTests : GameTest
 		Assert.Equal(16f, cam.fieldOfView);
 		Run("tap Aim");
 		Assert.Equal(70f, cam.fieldOfView);
+		// The sniper is reloading from its first animation on: Fire in those 0.8 s does not shoot.
+		Run("tap Fire");
+		Engine.Frames(60);
+		Run("tap Reload");
+		Run("tap Fire");
+		Assert.Contains("Label (1200,690,100,30): 9/999", GUI.drawn);
+		Engine.Frames(100);
+		Assert.Contains("Label (1200,690,100,30): 10/998", GUI.drawn);
 		Run("tap RPGSButton");
 		Run("tap Fire");
 		Assert.NotNull(GameObject.Find("Rocket(Clone)"));
@@ -166,6 +183,20 @@ public class GamePlayTests : GameTest
 		Run("tap Fire");
 		Assert.Null(gun.Point.connectedBody);
 		Assert.True(gun.LookCamera.EnabledLook);
+		// On the phone a pinch moves the held point by each frame's own change of the fingers' distance.
+		Engine.Reset();
+		Run("platform Android");
+		Play();
+		gun = Find<GravityGun>("GravityGun");
+		Run("aim Sphere");
+		Run("tap Fire");
+		Run("tap RotateMode");
+		reach = gun.Point.transform.localPosition.z;
+		Run("press 900,300");
+		Run("press 1000,300");
+		Run("drag 1000,300 30 0");
+		Run("drag 1000,300 30 0");
+		Assert.Equal(reach + 0.2f, gun.Point.transform.localPosition.z, 3);
 	}
 
 	[Fact]
@@ -190,6 +221,15 @@ public class GamePlayTests : GameTest
 		Engine.Frame();
 		Assert.Null(drag.HoldObject);
 		Assert.True(cube.rigidbody.velocity == player.forward * 2 && !cube.rigidbody.isKinematic);
+		// A prop destroyed while held ends the hold: the next Use picks up the next prop.
+		Run("aim Cube");
+		Run("key E");
+		Object.Destroy(cube.gameObject);
+		Engine.Frames(2);
+		Run("aim Sphere");
+		Run("key E");
+		Assert.Equal("Sphere", drag.HoldObject.name);
+		Assert.True(drag.HoldObject.rigidbody.isKinematic);
 	}
 
 	[Fact]
@@ -278,6 +318,12 @@ public class GamePlayTests : GameTest
 		Run("lift Key1");
 		Engine.Frame();
 		Assert.False(keys.Key1.Active);
+		// A finger lifted while the game is paused (no physics steps) still releases its key.
+		Run("key Escape");
+		Run("lift Key3");
+		Engine.Frame();
+		Run("key Escape");
+		Assert.False(keys.Key3.Active);
 	}
 
 	[Fact]

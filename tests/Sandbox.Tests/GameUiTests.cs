@@ -108,6 +108,15 @@ public class GameUiTests : GameTest
 		Assert.True(npc.health <= 40);
 		Assert.True(Find<Rigidbody>("Cube").velocity.z > 0);
 		Assert.Equal(Vector3.zero, Find<Rigidbody>("Plank").velocity);
+		// A dynamite that stays after its explosion explodes once.
+		Engine.Frames(110);
+		iGUICode_OnlyBegin.getInstance().FunctionsWeapon.DynamitePrefab.GetComponent<Dynamite>().DestroyObj = false;
+		Shoot("Sphere");
+		dynamite = Spawned("Dynamite");
+		Run("tap Key3");
+		Engine.Frames(8);
+		Assert.True(dynamite);
+		Assert.Single(Object.FindObjectsOfType(typeof(DynamiteExplosion)));
 	}
 
 	[Fact]

@@ -126,7 +126,7 @@ public class SmallScriptTests : GameTest
 	public void X1_TimeCounterKeepsPlayTimeAcrossRuns()
 	{
 		PlayerPrefs.SetFloat("TimeHours", 1);
-		PlayerPrefs.SetFloat("TimeMinutes", 60);
+		PlayerPrefs.SetFloat("TimeMinutes", 59);
 		PlayerPrefs.SetFloat("TimeSeconds", 59.99f);
 		TimeCounter counter = Make<TimeCounter>("Clock");
 		counter.Text = counter.gameObject.AddComponent<TextMesh>();
