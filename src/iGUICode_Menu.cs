@@ -121,7 +121,7 @@ public class iGUICode_Menu : MonoBehaviour {
         LogoImage.GetComponent<iGUIOpacityAnimation>().to = 0;
         LogoImage.GetComponent<iGUIOpacityAnimation>().startActRoutine(LogoImage);
         yield return new WaitForSeconds(1f);
-        MenuImage.GetComponent<iGUIOpacityAnimation>().startActRoutine(LogoImage);
+        MenuImage.GetComponent<iGUIOpacityAnimation>().startActRoutine(MenuImage);
         yield return new WaitForSeconds(1.5f);
         Menu.enabled = true;
     }

@@ -177,6 +177,8 @@ public class iGUICode_NewFunctionScene : MonoBehaviour {
 			pathEditor = pathAndroid;
 		}
 		DirectoryInfo path = new DirectoryInfo(pathEditor + "Textures/");
+		// A missing folder is created, so its listing is empty rather than an error.
+		path.Create();
 		FileInfo[] TextureInfo = path.GetFiles("*.png");
 		// All three arrays share one index and are sized to the file count. An empty folder gives
 		// zero-length arrays, and the texture drop-downs then stay empty.
@@ -298,8 +300,8 @@ public class iGUICode_NewFunctionScene : MonoBehaviour {
 	public void Trails_Click (iGUIButton caller) {
 		TrailsBox.enabled = true;
 		RenderBox.enabled = false;
-		// The option list is filled only on the first open. Textures whose loading finishes after
-		// that show with a null image, and files added later never appear.
+		// The option list is filled again on each open until every texture has loaded, then kept.
+		// Files added later never appear.
 		if(!UpdateListTextureTrails){
 			TrailsTextureDropDown.removeAll();
 			for(int a = 0; a < CustomTextureName.Length; a++){
@@ -307,7 +309,7 @@ public class iGUICode_NewFunctionScene : MonoBehaviour {
 				TrailsTextureDropDown.options[a].image = CustomTexture[a];
 			}
 		}
-		UpdateListTextureTrails = true;
+		UpdateListTextureTrails = System.Array.IndexOf(CustomTexture, null) < 0;
 		FunctionsWeapon.Function = FunctionsWeapon.Functions.Trails;
 		if(SwitchGuns.selectedWeapon!=1){
 			SwitchGuns.SelectWeapon(1);
@@ -320,7 +322,7 @@ public class iGUICode_NewFunctionScene : MonoBehaviour {
 	public void TextureButton_Click (iGUIButton caller) {
 		TextureBox.enabled = true;
 		RenderBox.enabled = false;
-		// Built only once, on the same terms as the trails list.
+		// Built on the same terms as the trails list.
 		if(!UpdateListTextureTexture){
 			TextureDropDown.removeAll();
 			for(int a = 0; a < CustomTextureName.Length; a++){
@@ -328,7 +330,7 @@ public class iGUICode_NewFunctionScene : MonoBehaviour {
 				TextureDropDown.options[a].image = CustomTexture[a];
 			}
 		}
-		UpdateListTextureTexture = true;
+		UpdateListTextureTexture = System.Array.IndexOf(CustomTexture, null) < 0;
 		FunctionsWeapon.Function = FunctionsWeapon.Functions.Textures;
 		if(SwitchGuns.selectedWeapon!=1){
 			SwitchGuns.SelectWeapon(1);
@@ -374,10 +376,10 @@ public class iGUICode_NewFunctionScene : MonoBehaviour {
 			int a = 0;
 			float x = 0.1f;
 			float y = 1f;
-			// The row count is the icons divided by ten and rounded up, with at least one row. For
-			// example, 25 icons give y = 3.
-			if(NPCsStandartObjectsIcon.Length>10){
-				y = Mathf.Ceil(NPCsStandartObjectsIcon.Length/10f);
+			// The row count is the icons divided by five (a row's icons) and rounded up, with at
+			// least one row. For example, 25 icons give y = 5.
+			if(NPCsStandartObjectsIcon.Length>5){
+				y = Mathf.Ceil(NPCsStandartObjectsIcon.Length/5f);
 			}
 			// Icon height and the first row's top both shrink with the row count, e.g. 0.3 / 3 =
 			// 0.1.

@@ -459,8 +459,9 @@ public class iGUICode_OnlyBegin : MonoBehaviour {
 	
 	void ImportEmitter()
 	{
-		// GetFiles throws if the Emitter folder does not exist under pathEditor.
+		// A missing Emitter folder is created, so its listing is empty rather than an error.
 		DirectoryInfo emitterdir = new DirectoryInfo(pathEditor + "Emitter/");
+		emitterdir.Create();
 		FileInfo[] urlEmitter = emitterdir.GetFiles("*.tb2e");
 		
 		EmitterURL = new string[urlEmitter.Length];
@@ -494,6 +495,7 @@ public class iGUICode_OnlyBegin : MonoBehaviour {
 	IEnumerator ImportCustomTexture()
 	{
 		DirectoryInfo textureDir = new DirectoryInfo(pathEditor + "Textures/");
+		textureDir.Create();
 		FileInfo[] customtextureInfo = textureDir.GetFiles("*.png");
 		
 		CustomTexture = new Texture[customtextureInfo.Length];
@@ -678,8 +680,7 @@ public class iGUICode_OnlyBegin : MonoBehaviour {
 		TrailsBox.enabled = true;
 		RenderBox.enabled = false;
 		
-		// The dropdown is filled once on the first open; textures that finish loading later stay
-		// out of it.
+		// The dropdown is filled again on each open until every texture has loaded, then kept.
 		if(!UpdateListTextureTrails){
 		TrailsTextureDropDown.removeAll();
 			for(int i = 0; i < CustomTextureName.Length; i++){
@@ -687,7 +688,7 @@ public class iGUICode_OnlyBegin : MonoBehaviour {
 				TrailsTextureDropDown.options[i].image = CustomTexture[i];
 			}
 		}
-		UpdateListTextureTrails = true;
+		UpdateListTextureTrails = System.Array.IndexOf(CustomTexture, null) < 0;
 		
 		FunctionsWeapon.Function = FunctionsWeapon.Functions.Trails;
 		
@@ -715,7 +716,7 @@ public class iGUICode_OnlyBegin : MonoBehaviour {
 				TextureDropDown.options[i].image = CustomTexture[i];
 			}
 		}
-		UpdateListTextureTexture = true;
+		UpdateListTextureTexture = System.Array.IndexOf(CustomTexture, null) < 0;
 		
 		FunctionsWeapon.Function = FunctionsWeapon.Functions.Textures;
 		
@@ -966,9 +967,9 @@ public class iGUICode_OnlyBegin : MonoBehaviour {
 			// in control.
 			LookCamera.EnabledLook = true;
 			
-			// The file name starts with a date and time in 12-hour form (hh), e.g.
-			// 05.03.24_02.07.09_name.
-			string dateTime = System.DateTime.Now.ToString("dd.MM.yy_hh.mm.ss");
+			// The file name starts with a date and time in 24-hour form (HH), e.g.
+			// 05.03.24_14.07.09_name.
+			string dateTime = System.DateTime.Now.ToString("dd.MM.yy_HH.mm.ss");
 			LevelSerializer.SerializeLevelToFile(dateTime + "_" + SaveName.value, pathEditor + "Saves/");
 			LookCamera.EnabledLook = false;
 		}
@@ -1036,8 +1037,8 @@ public class iGUICode_OnlyBegin : MonoBehaviour {
 			int i = 0;
 			float PositionX = 0.1f;
 			float width = 1;
-			if(VehiclesStandartIcon.Length > 10){
-				width = Mathf.Ceil(VehiclesStandartIcon.Length/10f);
+			if(VehiclesStandartIcon.Length > 5){
+				width = Mathf.Ceil(VehiclesStandartIcon.Length/5f);
 			}
 			float turn = 0.3f/width;
 			float PositionY = 0.3f/width;
@@ -1083,8 +1084,8 @@ public class iGUICode_OnlyBegin : MonoBehaviour {
 			int i = 0;
 			float PositionX = 0.1f;
 			float width = 1;
-			if(ImportModelsIcon.Length > 10){
-				width = Mathf.Ceil(ImportModelsIcon.Length/10f);
+			if(ImportModelsIcon.Length > 5){
+				width = Mathf.Ceil(ImportModelsIcon.Length/5f);
 			}
 			float turn = 0.3f/width;
 			float PositionY = 0.3f/width;

@@ -26,6 +26,15 @@ public class GameUiTests : GameTest
 		Engine.Frames(50);
 		Assert.Equal("Шарики", c.Balloons.label.text);
 		Assert.Equal("Строительство", c.FunctionPanel.titles[0].text);
+		// With no Emitter folder the game starts all the same, with no emitters.
+		Engine.Reset();
+		OpenMenu();
+		Directory.Delete(GamePath("Emitter"), true);
+		Run("click Play");
+		Engine.Frames(60);
+		c = iGUICode_OnlyBegin.getInstance();
+		Assert.Empty(c.EmitterURL);
+		Assert.Single(c.ImportModelsIcon);
 	}
 
 	[Fact]

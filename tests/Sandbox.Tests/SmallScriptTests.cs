@@ -271,7 +271,7 @@ public class SmallScriptTests : GameTest
 			Make<BoxCollider>("Floor");
 			code.PrimitivesObjects = new[] { Engine.Prefab(new GameObject("Cube")), Engine.Prefab(new GameObject("Sphere")) };
 			code.PrimitivesObjects[1].AddComponent<SphereCollider>();
-			code.NPCsStandartObjectsIcon = Enumerable.Range(0, 12).Select(i => new Texture2D(2, 2)).ToArray();
+			code.NPCsStandartObjectsIcon = Enumerable.Range(0, 8).Select(i => new Texture2D(2, 2)).ToArray();
 		});
 		Engine.Frames(20);
 		Assert.True(code.Balloons.Click());
@@ -290,15 +290,30 @@ public class SmallScriptTests : GameTest
 		Assert.All(code.TextureDropDown.options, o => Assert.Equal(o.text, o.image.name));
 		code.Standart.Click();
 		Assert.True(code.StandartContainer.enabled && !code.NPCsBox.enabled);
-		Assert.Equal(12, code.StandartScroll.GetComponentsInChildren<iGUIImage>().Length);
+		Assert.Equal(8, code.StandartScroll.GetComponentsInChildren<iGUIImage>().Length);
 		code.StandartBack.Click();
 		code.Standart.Click();
 		iGUIImage[] icons = code.StandartScroll.GetComponentsInChildren<iGUIImage>();
-		Assert.Equal(12, icons.Length);
+		Assert.Equal(8, icons.Length);
+		// Two rows of five: the area is two high and every icon lies inside it.
 		Assert.Equal(2f, code.StandartScroll.areaHeight);
 		Assert.Equal(new[] { 0.9f, 0.15f, 0.1f, 0.425f }, new[] { icons[4].positionAndSize.x, icons[4].positionAndSize.y, icons[5].positionAndSize.x, icons[5].positionAndSize.y }.Select(f => (float)System.Math.Round(f, 4)));
-		icons[11].Click();
-		Assert.Equal("11", Engine.log.Last());
+		Assert.All(icons, i => Assert.True(i.positionAndSize.y + i.positionAndSize.height <= 1));
+		icons[7].Click();
+		Assert.Equal("7", Engine.log.Last());
+		// With no Textures folder the texture lists are empty and the tools still open.
+		Directory.Delete("C:/IxvovexBox2/Textures", true);
+		Engine.Build(() =>
+		{
+			code = Make<iGUICode_NewFunctionScene>("Bare");
+			code.gameObject.AddComponent<iGUIRoot>();
+			code.SwitchGuns = GameObject.Find("Guns").GetComponent<SwitchGun>();
+			code.FunctionsWeapon = code.SwitchGuns.activeWeapon[1].GetComponent<FunctionsWeapon>();
+		});
+		Engine.Frame();
+		Assert.Empty(code.CustomTexture);
+		code.Trails.Click();
+		Assert.Equal(FunctionsWeapon.Functions.Trails, code.FunctionsWeapon.Function);
 	}
 
 	[Fact]
