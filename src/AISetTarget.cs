@@ -18,7 +18,7 @@ public class AISetTarget : MonoBehaviour
 	{
 		//Find spawn point
 		spawnPoint = transform.FindChild("SpawnPoint");
-		aiController = GetComponent<AIController>() as AIController;
+		aiController = GetComponent<AIController>();
 		if(!aiController)
 		{
 			Debug.LogError ("AISetTarget can't find AIController.");
@@ -57,7 +57,7 @@ public class AISetTarget : MonoBehaviour
 			
 			target.sqrDistance = viewVector.sqrMagnitude;
 	
-			aiController = GetComponent<AIController>() as AIController;
+			aiController = GetComponent<AIController>();
 			
 			
 			RaycastHit hitInfo;
@@ -105,7 +105,7 @@ public class AISetTarget : MonoBehaviour
 		
 		if(spawnPoint != null)
 		{
-			SpawnPointBehaviour beh = spawnPoint.gameObject.GetComponent<SpawnPointBehaviour>() as SpawnPointBehaviour;
+			SpawnPointBehaviour beh = spawnPoint.gameObject.GetComponent<SpawnPointBehaviour>();
 			beh.otherTargetPoint = currentTarget.FindChild("TargetPoint");
 		}
 	}

@@ -40,7 +40,7 @@ public class AssetsBundleLoadModels : MonoBehaviour {
 				WWW www = new WWW ("file://" + fi.FullName);
 				yield return www ;
 				Icons[i] = (Texture2D)(www.assetBundle.Load ("Icon"));
-				Bundles [i] =  (www.assetBundle);
+				Bundles [i] =  www.assetBundle;
 
 				// The main asset is created and destroyed at once; the bundle itself stays loaded
 				// in Bundles.

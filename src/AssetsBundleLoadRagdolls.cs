@@ -41,7 +41,7 @@ public class AssetsBundleLoadRagdolls : MonoBehaviour {
 				WWW www = new WWW ("file://" + fi.FullName);
 				yield return www ;
 				Icons[i] = (Texture2D)(www.assetBundle.Load ("Icon"));
-				Bundles [i] =  (www.assetBundle);
+				Bundles [i] =  www.assetBundle;
 				// The main asset is created and destroyed at once; the bundle itself stays loaded
 				// in Bundles.
 				GameObject yourInstance = Instantiate(www.assetBundle.mainAsset, transform.position, transform.rotation) as GameObject;

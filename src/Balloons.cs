@@ -27,7 +27,7 @@ public class Balloons : MonoBehaviour {
 		StartCoroutine(DestroyTime());
 		// Re-finds the target by its stored name. This relies on that name being unique in the
 		// scene.
-		objj = (Rigidbody)GameObject.Find(objjName).rigidbody;
+		objj = GameObject.Find(objjName).rigidbody;
 		rrr = BalloonsPoint.transform.GetComponent<HingeJoint>();
 		rrr.connectedBody = objj;
 		ttt.SetWidth(0.05F, 0.2F);
@@ -53,7 +53,7 @@ public class Balloons : MonoBehaviour {
 	/// restored.
 	/// </summary>
 	void StartSaveInfo (){
-		objj = (Rigidbody)GameObject.Find(objjName).rigidbody;
+		objj = GameObject.Find(objjName).rigidbody;
 		rrr = BalloonsPoint.transform.GetComponent<HingeJoint>();
 		rrr.connectedBody = objj;
 		ttt.SetWidth(0.05F, 0.2F);

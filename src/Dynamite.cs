@@ -37,7 +37,6 @@ public class Dynamite : MonoBehaviour {
 		Damage = damage;
 		Delay = delay;
 		// The key index is zero based while the key names start at 1, so index 0 maps to "Key1".
-		int f = key + 1;
-		Key = VCButtonBase.GetInstance("Key" + f);
+		Key = VCButtonBase.GetInstance("Key" + (key + 1));
 	}
 }

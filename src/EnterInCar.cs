@@ -40,11 +40,11 @@ public class EnterInCar : MonoBehaviour {
 		IGUI = IGUIs.GetComponent<iGUICode_OnlyBegin>();
 		// Player, Buttons and ButtonsPlayer must be active at Start, because FindGameObjectWithTag
 		// only returns active objects.
-		Player = (GameObject) GameObject.FindGameObjectWithTag ("Player");
+		Player = GameObject.FindGameObjectWithTag ("Player");
 
 		//		Get Buttons:
-		Buttons = (GameObject) GameObject.FindGameObjectWithTag ("GUIVehicles");
-		ButtonsPlayer = (GameObject) GameObject.FindGameObjectWithTag ("GUIController");
+		Buttons = GameObject.FindGameObjectWithTag ("GUIVehicles");
+		ButtonsPlayer = GameObject.FindGameObjectWithTag ("GUIController");
 		EnterOuputCar = Buttons.transform.FindChild ("EnterOuputCar").guiTexture;
 		EnterOuputCarBool = EnterOuputCar.GetComponent < VCButtonBase > ();
 		

@@ -86,7 +86,7 @@ if (Physics.Raycast(ray, out hit) && hit.transform.gameObject.layer == 11)
 GameObject GO;
 GameObject GOnear = null;
 float GOnearDistance = 1000;
-foreach(System.Collections.DictionaryEntry pair in GOHits) 
+foreach(DictionaryEntry pair in GOHits) 
 	{
 		GO = pair.Value as GameObject;
 		Vector3 dist = GO.transform.position - Eyes.position;
@@ -100,13 +100,11 @@ foreach(System.Collections.DictionaryEntry pair in GOHits)
 				if (GO.layer == 11)
 				{ 
 					GOnear = GO;
-					Vector3 distances = GO.transform.position - Eyes.position;
-				GOnearDistance = distances.magnitude;
+				GOnearDistance = (GO.transform.position - Eyes.position).magnitude;
 				}
 				else 
 				{
-					Vector3 distance1 = GO.transform.position - Eyes.position;
-					GOnearDistance = distance1.magnitude;
+					GOnearDistance = (GO.transform.position - Eyes.position).magnitude;
 				}
 			}
 		}

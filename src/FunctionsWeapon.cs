@@ -130,8 +130,7 @@ public class FunctionsWeapon : MonoBehaviour {
 						}
 					}	
 					if(Function == Functions.CreatePhysicMaterial){
-						FunctionsGameObject t = hit.transform.GetComponent<FunctionsGameObject>();
-						t.CreatePhysicMaterial(IGUI.PhysicMaterialDynamicFriction.value, 
+						f.CreatePhysicMaterial(IGUI.PhysicMaterialDynamicFriction.value, 
 								IGUI.PhysicMaterialStaticFriction.value, 
 								IGUI.PhysicMaterialBounciness.value, 
 								IGUI.PhysicMaterialFrictionCombine.selectedIndex, 

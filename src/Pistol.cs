@@ -57,7 +57,7 @@ public class Pistol : MonoBehaviour
         Look = PlayerCamera.GetComponent<TouchLook>();
         bulletsLeft = bulletsPerClip;
         SoundPrefab = PlayerPrefs.GetInt("Sound", 1);
-        EnabledParticle = PlayerPrefs.GetInt("BulletParticle", 1) == 1 ? true : false;
+        EnabledParticle = PlayerPrefs.GetInt("BulletParticle", 1) == 1;
     }
     
     void OnEnable()

@@ -19,24 +19,21 @@ public class FindNearestTargetComparer : IComparer<PossibleTargets>
 { 
 	public int Compare(PossibleTargets x, PossibleTargets y)
 	{
-		PossibleTargets xPoss = x as PossibleTargets;
-		PossibleTargets yPoss = y as PossibleTargets;
-		
-		if(xPoss.isVisible == true && yPoss.isVisible == false)
+		if(x.isVisible == true && y.isVisible == false)
 		{
 			return -1;
 		}
-		else if(xPoss.isVisible == false && yPoss.isVisible == true)
+		else if(x.isVisible == false && y.isVisible == true)
 		{
 			return 1;
 		}
 		else
 		{
-			if(xPoss.sqrDistance < yPoss.sqrDistance)
+			if(x.sqrDistance < y.sqrDistance)
 			{
 				return -1;
 			}
-			else if(xPoss.sqrDistance > yPoss.sqrDistance)
+			else if(x.sqrDistance > y.sqrDistance)
 			{
 				return 1;
 			}

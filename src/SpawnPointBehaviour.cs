@@ -30,7 +30,7 @@ public class SpawnPointBehaviour : MonoBehaviour
 				{
 					if(aiController.target.gameObject.GetComponentInChildren<TargetPointBehaviour>() != null)
 					{
-						TargetPointBehaviour targetPoint = aiController.target.gameObject.GetComponentInChildren<TargetPointBehaviour>() as TargetPointBehaviour;
+						TargetPointBehaviour targetPoint = aiController.target.gameObject.GetComponentInChildren<TargetPointBehaviour>();
 						otherTargetPoint = targetPoint.gameObject.transform;
 					}
 				}

@@ -5,8 +5,7 @@ public class ZombieRandomSkin : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// The integer Range excludes Skin.Length; an empty array makes Skin[0] throw.
-		int I = Random.Range(0, Skin.Length);
-		renderer.material.mainTexture = Skin[I];
+		renderer.material.mainTexture = Skin[Random.Range(0, Skin.Length)];
 	}
 	
 }

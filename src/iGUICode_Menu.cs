@@ -42,7 +42,7 @@ public class iGUICode_Menu : MonoBehaviour {
             PlayerPrefs.DeleteAll();
         }
         // BulletParticle is read here and not in GetPlayerPrefs; the default 1 means it is on.
-        BulletParticle.value = PlayerPrefs.GetInt("BulletParticle", 1) == 1 ? true : false;
+        BulletParticle.value = PlayerPrefs.GetInt("BulletParticle", 1) == 1;
         // The language is picked from the system language only once; after FirstStart is set to 1,
         // the saved choice always wins.
         if (PlayerPrefs.GetInt("FirstStart", 0) == 0)
@@ -95,13 +95,13 @@ public class iGUICode_Menu : MonoBehaviour {
         // The quality index doubles as the Unity quality level, and GetText renames only options 0
         // to 2.
         QualityDropDown.selectedIndex = PlayerPrefs.GetInt("Quality", 0);
-        AntiAliasing.value = PlayerPrefs.GetInt("AntiAliasing", 0) == 1 ? true : false;
+        AntiAliasing.value = PlayerPrefs.GetInt("AntiAliasing", 0) == 1;
         SensivityX.value = PlayerPrefs.GetFloat("SensivityX", 0.2f);
         SensivityY.value = PlayerPrefs.GetFloat("SensivityY", 0.2f);
-        Sound.value = PlayerPrefs.GetInt("Sound", 1) == 1 ? true : false;
-        Shadows.value = PlayerPrefs.GetInt("Shadows", 0) == 1 ? true : false;
-        FpsBar.value = PlayerPrefs.GetInt("FPS", 0) == 1 ? true : false;
-        ImportTexture.value = PlayerPrefs.GetInt("ImportTexture", 1) == 1 ? true : false;
+        Sound.value = PlayerPrefs.GetInt("Sound", 1) == 1;
+        Shadows.value = PlayerPrefs.GetInt("Shadows", 0) == 1;
+        FpsBar.value = PlayerPrefs.GetInt("FPS", 0) == 1;
+        ImportTexture.value = PlayerPrefs.GetInt("ImportTexture", 1) == 1;
     }
     #region Menu
 
