@@ -66,9 +66,9 @@ public class TouchLook : MonoBehaviour {
 								
 								rotationX = invertY ? rotationX : rotationX * -1f;
 								
-								base.transform.Rotate(rotationX, 0f, 0f);
+								transform.Rotate(rotationX, 0f, 0f);
 								
-								this.player.transform.Rotate(0f, rotationZ, 0f, Space.Self);
+								player.transform.Rotate(0f, rotationZ, 0f, Space.Self);
 			}
 	                	}
 				else

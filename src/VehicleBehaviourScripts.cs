@@ -24,7 +24,7 @@ public class VehicleBehaviourScripts : MonoBehaviour
 	public Transform wheelRL;
 	public Transform wheelRR;
 	
-	public VehicleBehaviourScripts.EventDrive Drive;
+	public EventDrive Drive;
 	
 	public float MaxSteeringAngle = 24f;
 	public float MaxEngineSpeed = 150f;
@@ -60,19 +60,19 @@ public class VehicleBehaviourScripts : MonoBehaviour
 		
 		// Buttons are found by child name under the object tagged GUIVehicles, so any set in the
 		// Inspector are replaced, and a missing name fails here.
-		this.Buttons = GameObject.FindGameObjectWithTag("GUIVehicles");
-		this.Stop = this.Buttons.transform.FindChild("Stop").GetComponent<VCButtonBase>();
-		this.Forward = this.Buttons.transform.FindChild("Forward").GetComponent<VCButtonBase>();
-		this.Back = this.Buttons.transform.FindChild("Back").GetComponent<VCButtonBase>();
-		this.Left = this.Buttons.transform.FindChild("Left").GetComponent<VCButtonBase>();
-		this.Right = this.Buttons.transform.FindChild("Right").GetComponent<VCButtonBase>();
+		Buttons = GameObject.FindGameObjectWithTag("GUIVehicles");
+		Stop = Buttons.transform.FindChild("Stop").GetComponent<VCButtonBase>();
+		Forward = Buttons.transform.FindChild("Forward").GetComponent<VCButtonBase>();
+		Back = Buttons.transform.FindChild("Back").GetComponent<VCButtonBase>();
+		Left = Buttons.transform.FindChild("Left").GetComponent<VCButtonBase>();
+		Right = Buttons.transform.FindChild("Right").GetComponent<VCButtonBase>();
 		
 		// A negative CoG lowers the centre of mass below the body's origin.
 		rigidbody.centerOfMass = new Vector3 (0f, CoG, 0f);
 	}
 	
 	
-	RaycastHit hit = default(RaycastHit);
+	RaycastHit hit;
 	
 	private void Update ()
 	{
@@ -190,45 +190,45 @@ public class VehicleBehaviourScripts : MonoBehaviour
 		
 		// The right front wheel always copies the left front steering.
 		colliderFR.steerAngle = colliderFL.steerAngle;
-		ColliderCenterPointFL = (colliderFL.transform.TransformPoint (colliderFL.center));
-		ColliderCenterPointFR = (colliderFR.transform.TransformPoint (colliderFR.center));
-		ColliderCenterPointRL = (colliderRL.transform.TransformPoint (colliderRL.center));
-		ColliderCenterPointRR = (colliderRR.transform.TransformPoint (colliderRR.center));
+		ColliderCenterPointFL = colliderFL.transform.TransformPoint (colliderFL.center);
+		ColliderCenterPointFR = colliderFR.transform.TransformPoint (colliderFR.center);
+		ColliderCenterPointRL = colliderRL.transform.TransformPoint (colliderRL.center);
+		ColliderCenterPointRR = colliderRR.transform.TransformPoint (colliderRR.center);
 		
 		// Cast down for suspension travel plus radius; a hit puts the wheel one radius above the
 		// contact, otherwise it hangs at full suspension extension.
 		if (Physics.Raycast (ColliderCenterPointFL, -colliderFL.transform.up, out hit, colliderFL.suspensionDistance + colliderFL.radius))
 		{
-			wheelFL.transform.position = (hit.point + colliderFL.transform.up * colliderFL.radius);
+			wheelFL.transform.position = hit.point + colliderFL.transform.up * colliderFL.radius;
 		}
 		else
 		{
-			wheelFL.transform.position = (ColliderCenterPointFL - colliderFL.transform.up * colliderFL.suspensionDistance);
+			wheelFL.transform.position = ColliderCenterPointFL - colliderFL.transform.up * colliderFL.suspensionDistance;
 		}
 		if (Physics.Raycast (ColliderCenterPointFR, -colliderFR.transform.up, out hit, colliderFR.suspensionDistance + colliderFR.radius))
 		{
-			wheelFR.transform.position = (hit.point + colliderFR.transform.up * colliderFR.radius);
+			wheelFR.transform.position = hit.point + colliderFR.transform.up * colliderFR.radius;
 		}
 		else
 		{
-			wheelFR.transform.position = (ColliderCenterPointFR - colliderFR.transform.up * colliderFR.suspensionDistance);
+			wheelFR.transform.position = ColliderCenterPointFR - colliderFR.transform.up * colliderFR.suspensionDistance;
 		}
 		
 		if (Physics.Raycast (ColliderCenterPointRL, -colliderRL.transform.up, out hit, colliderRL.suspensionDistance + colliderRL.radius))
 		{
-			wheelRL.transform.position = (hit.point + colliderRL.transform.up * colliderRL.radius);
+			wheelRL.transform.position = hit.point + colliderRL.transform.up * colliderRL.radius;
 		}
 		else
 		{
-			wheelRL.transform.position = (ColliderCenterPointRL - colliderRL.transform.up * colliderRL.suspensionDistance);
+			wheelRL.transform.position = ColliderCenterPointRL - colliderRL.transform.up * colliderRL.suspensionDistance;
 		}
 		if (Physics.Raycast(ColliderCenterPointRR, -colliderRR.transform.up, out hit, colliderRR.suspensionDistance + colliderRR.radius))
 		{
-			wheelRR.transform.position = (hit.point + colliderRR.transform.up * colliderRR.radius);
+			wheelRR.transform.position = hit.point + colliderRR.transform.up * colliderRR.radius;
 		}
 		else
 		{
-			wheelRR.transform.position = (ColliderCenterPointRR - colliderRR.transform.up * colliderRR.suspensionDistance);
+			wheelRR.transform.position = ColliderCenterPointRR - colliderRR.transform.up * colliderRR.suspensionDistance;
 		}
 		// rpm × 6 turns revolutions per minute into degrees per second (360 / 60); right-hand
 		// wheels use the opposite sign.
@@ -242,8 +242,8 @@ public class VehicleBehaviourScripts : MonoBehaviour
 		RotationValueFR+= colliderFR.rpm * 6f * Time.deltaTime;
 		// This replaces the rotation applied to the front wheels above; the right front adds 180°
 		// to face the other way.
-		wheelFL.transform.rotation = (colliderFL.transform.rotation * Quaternion.Euler(RotationValueFL, colliderFL.steerAngle, 0f));
-		wheelFR.transform.rotation = (colliderFR.transform.rotation * Quaternion.Euler(RotationValueFR * -1f, colliderFR.steerAngle  + 180f, 0f));
+		wheelFL.transform.rotation = colliderFL.transform.rotation * Quaternion.Euler(RotationValueFL, colliderFL.steerAngle, 0f);
+		wheelFR.transform.rotation = colliderFR.transform.rotation * Quaternion.Euler(RotationValueFR * -1f, colliderFR.steerAngle  + 180f, 0f);
 		
 		// Pitch is 1 + |mean front rpm| / (4 × MaxEngineSpeed), capped at 2; with 150, a mean of
 		// 300 rpm gives 1.5.
