@@ -21,11 +21,11 @@ public class AssetsBundleLoadRagdolls : MonoBehaviour {
 		{
 			pathEditor = pathAndroid;
 		}
-		StartCoroutine(ImportModelsAsset());
+		StartCoroutine(ImportRagdollsAsset());
 
 	}
 	
-	IEnumerator ImportModelsAsset ()
+	IEnumerator ImportRagdollsAsset ()
 	{
 		yield return new WaitForSeconds(0.2f);
 		// Create blocks a second load and is set only after every file has been read.

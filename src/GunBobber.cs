@@ -27,11 +27,11 @@ public class GunBobber : MonoBehaviour
 			{
 				movingTime += Time.deltaTime * movingSpeed;
 		// Make our gun go from swaying left-to-right to right-to-left again in a specified amount of time
-			float i = -movingTime * 540 * Mathf.Deg2Rad;
-			float breathingGun = Mathf.Sin(i);
+			float angle = -movingTime * 540 * Mathf.Deg2Rad;
+			float breathingGun = Mathf.Sin(angle);
 			// Adds 90 radians, not degrees, to the angle; the absolute value keeps vertical bob
 			// non-negative.
-			float sinValue2 = Mathf.Abs(Mathf.Cos(i + 90));
+			float cosValue = Mathf.Abs(Mathf.Cos(angle + 90));
 
 			if (!on) 
 				{
@@ -39,7 +39,7 @@ public class GunBobber : MonoBehaviour
 				}
 
 				gunHolderH = Mathf.Lerp (gunHolderH, -2.0f * Joystick.AxisXRaw + breathingGun,  Time.deltaTime*5);
-				gunHolderV = Mathf.Lerp (gunHolderV, sinValue2,  Time.deltaTime*5);
+				gunHolderV = Mathf.Lerp (gunHolderV, cosValue,  Time.deltaTime*5);
 				gunHolderB = Mathf.Lerp (gunHolderB, -0.4f*Joystick.AxisYRaw,  Time.deltaTime*5);
 			}
 		else if (on)  
@@ -49,7 +49,7 @@ public class GunBobber : MonoBehaviour
 			gunHolderV = Mathf.Lerp (gunHolderV,  0,  Time.deltaTime*5);
 			// Starts a new two-second coroutine every physics step while stopped, and each one
 			// sets on to false once it finishes.
-			StartCoroutine(Else());
+			StartCoroutine(SwitchOffLater());
 		}
 		if (on) 
 		{
@@ -57,7 +57,7 @@ public class GunBobber : MonoBehaviour
 		MyTransform.localPosition = gunpos;
 		}
 	}
-IEnumerator Else()
+IEnumerator SwitchOffLater()
 {
 yield return new WaitForSeconds(2);
 on=false;

@@ -15,13 +15,13 @@ public class SpawnerEnemy : MonoBehaviour {
 	void Start ()
 	{
 		KeyButton = VCButtonBase.GetInstance( "Key" + Key.ToString() );
-		Haha();
+		UpdateSpawning();
 	}
 	/// <summary>
 	/// Spawns chain: each CreateEnemy calls this again, so while switched on one enemy appears per
 	/// second until TotalCreateEnemy are alive.
 	/// </summary>
-	void Haha()
+	void UpdateSpawning()
 	{
 		if( switchs == true)
 		{
@@ -48,7 +48,7 @@ public class SpawnerEnemy : MonoBehaviour {
 				enemy.SendMessage( "SetSpawnerOBJ" , gameObject, SendMessageOptions.DontRequireReceiver);
 				
 				NumberCreateEnemy += 1;
-				Haha();
+				UpdateSpawning();
 			}
 	}
 	
@@ -60,14 +60,14 @@ public class SpawnerEnemy : MonoBehaviour {
 	{
 		NumberCreateEnemy -= 1;			
 		if(NumberCreateEnemy == TotalCreateEnemy - 1)
-			Haha();
+			UpdateSpawning();
 	}
 	void Update () 
 	{	
 		if(KeyButton.PressBeganThisFrame)
 		{
 			switchs = !switchs;
-			Haha();
+			UpdateSpawning();
 		}		
 	}
 }

@@ -18,7 +18,7 @@ public class Trails : MonoBehaviour {
 		if(SetTexture){
 			StartCoroutine(ImportTexture());
 		}
-		UpdatOnes();
+		UpdateTrail();
 	}
 	/// <summary>
 	/// Add always loads a texture from the url, even when one was already set.
@@ -30,12 +30,12 @@ public class Trails : MonoBehaviour {
 		TextureURL = url;
 		SetTexture = true;
 		StartCoroutine(ImportTexture());
-		UpdatOnes();
+		UpdateTrail();
 	}
 	/// <summary>
 	/// Trail time is seconds of history, so a length slider of 1 gives 10 seconds.
 	/// </summary>
-	void UpdatOnes () {
+	void UpdateTrail () {
 		Trail.startWidth = StartSize;
 		Trail.endWidth = EndSize;
 		Trail.time = Lengths;
