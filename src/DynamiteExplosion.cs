@@ -23,8 +23,8 @@ public class DynamiteExplosion : MonoBehaviour {
 			// Falloff is 1 at the centre and 0 at the radius. Colliders whose pivot lies outside
 			// the sphere give a negative value, which counts as no damage. At 2.5 of radius 5 the
 			// damage is 50.
-			float ms = 1 - Vector3.Distance(explosionPos, hit.transform.position) / explosionRadius;
-			hit.collider.SendMessage("ApplyDamage", Mathf.Max(ms * 100, 0), SendMessageOptions.DontRequireReceiver);
+			float falloff = 1 - Vector3.Distance(explosionPos, hit.transform.position) / explosionRadius;
+			hit.collider.SendMessage("ApplyDamage", Mathf.Max(falloff * 100, 0), SendMessageOptions.DontRequireReceiver);
 		}
 		Destroy(gameObject, TimerDestroy);
 	}

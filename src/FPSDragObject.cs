@@ -61,13 +61,13 @@ RaycastHit hit;
 var mask = 1 << 0;
 Ray ray = Eyes.camera.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0));
 
-float distance = 1.8f;
+float searchDistance = 1.8f;
 
 Hashtable GOHits = new Hashtable();  
 
 //++++++++++++++++++++++++++++++++++++++++++++++++++++
 // Search all Rigidbody under Player sight
-for (float i = 0; i <= distance; i += 0.25f) 
+for (float i = 0; i <= searchDistance; i += 0.25f) 
 {
 if (Physics.Raycast(ray, out hit) && hit.transform.gameObject.layer == 11) 
 	{  

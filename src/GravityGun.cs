@@ -127,7 +127,7 @@ Line.SetPosition(1, Point.transform.position);
 	{
 	if (Input.touches.Length > 0)
 		{
-		Touch touch2 = Input.touches[0];
+		Touch touch1 = Input.touches[0];
 		if (Input.touches.Length == 1)
 				{
 		if (Input.GetTouch(0).phase == TouchPhase.Moved)   
@@ -138,13 +138,13 @@ Line.SetPosition(1, Point.transform.position);
 		if (Input.touches.Length == 2)
 				{
 		if (Input.GetTouch(1).phase == TouchPhase.Began)
-		  begintouchdistance = Vector3.Distance(Input.GetTouch(1).position, touch2.position);
+		  begintouchdistance = Vector3.Distance(Input.GetTouch(1).position, touch1.position);
 		if (Input.GetTouch(1).phase == TouchPhase.Moved)
 				{
-			    touchdistance = (Vector3.Distance(Input.GetTouch(1).position, touch2.position) - begintouchdistance)/300;
+			    touchdistance = (Vector3.Distance(Input.GetTouch(1).position, touch1.position) - begintouchdistance)/300;
 				// The point's local z stays between 5.5 and 800 in both touch and mouse modes.
 				Point.transform.localPosition = new Vector3(Point.transform.localPosition.x, Point.transform.localPosition.y, Mathf.Clamp(Point.transform.localPosition.z + touchdistance,5.5f, 800));
-				begintouchdistance = Vector3.Distance(Input.GetTouch(1).position, touch2.position);
+				begintouchdistance = Vector3.Distance(Input.GetTouch(1).position, touch1.position);
 				}
 				}
 		}

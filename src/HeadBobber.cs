@@ -11,7 +11,7 @@ public class HeadBobber : MonoBehaviour {
 		float waveslice = 0.0f;
 		float horizontal = Input.GetAxis ("Horizontal");
 		float vertical = Input.GetAxis ("Vertical");
-		Vector3 cSharpConversion = transform.localPosition;		
+		Vector3 localPosition = transform.localPosition;		
 		// Any nonzero axis keeps bobbing; letting go resets the phase so the next step starts at
 		// midpoint.
 		if (Mathf.Abs(horizontal) == 0 && Mathf.Abs(vertical) == 0) 
@@ -36,12 +36,12 @@ public class HeadBobber : MonoBehaviour {
 			float totalAxes = Mathf.Abs(horizontal) + Mathf.Abs(vertical);
 			totalAxes = Mathf.Clamp (totalAxes, 0.0f, 1.0f);
 			translateChange = totalAxes * translateChange;
-			cSharpConversion.y = midpoint + translateChange;
+			localPosition.y = midpoint + translateChange;
 		}
 		else 
 		{
-			cSharpConversion.y = midpoint;
+			localPosition.y = midpoint;
 		}
-		transform.localPosition = cSharpConversion;
+		transform.localPosition = localPosition;
 	}
 }

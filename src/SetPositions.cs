@@ -88,19 +88,19 @@ public class SetPositions : MonoBehaviour {
         if(TouchGUI == true && WhatDo == Function.Set )
         {
 			// Moves follow Input.mousePosition, not touch1.
-			Vector3 touch0 = Input.mousePosition;
+			Vector3 mousePosition = Input.mousePosition;
 	        if( Option == Options.Free)
 			{        
 					// Subtracting half the screen puts the inset's corner under the finger only
 					// when the transform sits at viewport 0.5, 0.5.
-					transform.guiTexture.pixelInset = new Rect(touch0.x - Screen.width/2 , 
-							touch0.y - Screen.height/2, 
+					transform.guiTexture.pixelInset = new Rect(mousePosition.x - Screen.width/2 , 
+							mousePosition.y - Screen.height/2, 
 							transform.guiTexture.pixelInset.width, 
 							transform.guiTexture.pixelInset.height);
 			}
 			else if(Option == Options.Height)
 			{
-					transform.guiTexture.pixelInset = new Rect(touch0.x - Screen.width/2 , 
+					transform.guiTexture.pixelInset = new Rect(mousePosition.x - Screen.width/2 , 
 							transform.guiTexture.pixelInset.y, 
 							transform.guiTexture.pixelInset.width, 
 							transform.guiTexture.pixelInset.height);
@@ -108,7 +108,7 @@ public class SetPositions : MonoBehaviour {
 			else
 			{
 					transform.guiTexture.pixelInset = new Rect(transform.guiTexture.pixelInset.x, 
-								touch0.y - Screen.height/2, 
+								mousePosition.y - Screen.height/2, 
 								transform.guiTexture.pixelInset.width, 
 								transform.guiTexture.pixelInset.height);
 			}

@@ -375,32 +375,32 @@ public class iGUICode_NewFunctionScene : MonoBehaviour {
 		if(!NPCsStandartUpdate){
 			int a = 0;
 			float x = 0.1f;
-			float y = 1f;
+			float rows = 1f;
 			// The row count is the icons divided by five (a row's icons) and rounded up, with at
-			// least one row. For example, 25 icons give y = 5.
+			// least one row. For example, 25 icons give rows = 5.
 			if(NPCsStandartObjectsIcon.Length>5){
-				y = Mathf.Ceil(NPCsStandartObjectsIcon.Length/5f);
+				rows = Mathf.Ceil(NPCsStandartObjectsIcon.Length/5f);
 			}
 			// Icon height and the first row's top both shrink with the row count, e.g. 0.3 / 3 =
 			// 0.1.
-			float TextureSize = 0.3f/y;
-			float TextureY = 0.3f/y;
+			float TextureSize = 0.3f/rows;
+			float TextureY = 0.3f/rows;
 			// The scroll area grows to match the row count.
-			StandartScroll.setAreaHeight(y);
+			StandartScroll.setAreaHeight(rows);
 			for(;a < NPCsStandartObjectsIcon.Length;a++){
-				iGUIImage clone;
-				clone = StandartScroll.addElement<iGUIImage>();
+				iGUIImage icon;
+				icon = StandartScroll.addElement<iGUIImage>();
 				// The label carries the icon's array index, and CreateStandartNPCs reads it back
 				// from the caller.
-				clone.label.text = a.ToString();
-				clone.clickCallback += CreateStandartNPCs;
-				clone.setPositionAndSize(new Rect(x,TextureY,0.15f,TextureSize));
-				clone.image = NPCsStandartObjectsIcon[a];
+				icon.label.text = a.ToString();
+				icon.clickCallback += CreateStandartNPCs;
+				icon.setPositionAndSize(new Rect(x,TextureY,0.15f,TextureSize));
+				icon.image = NPCsStandartObjectsIcon[a];
 				// x walks 0.1, 0.3, 0.5, 0.7, 0.9. After 0.9 it is set to -0.1 so the += 0.2 below
-				// returns it to 0.1, and the next row starts 0.55 / y lower.
+				// returns it to 0.1, and the next row starts 0.55 / rows lower.
 				if(x == 0.9f){
 					x = -0.1f;
-					TextureY+=0.55f/y;
+					TextureY+=0.55f/rows;
 				}
 				x += 0.2f;
 			}

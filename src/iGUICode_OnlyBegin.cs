@@ -755,21 +755,21 @@ public class iGUICode_OnlyBegin : MonoBehaviour {
 		if(!PrimitivesUpdateList){
 			int i = 0;
 			float PositionX = 0.1f;
-			float width = 1;
+			float rows = 1;
 			// The scroll area grows one unit for every started block of ten icons, e.g. 23 icons
 			// give ceil(2.3) = 3, and icon height and row spacing are divided by it to fit.
 			if(PrimitivesObjectsIcon.Length > 10){
-				width = Mathf.Ceil(PrimitivesObjectsIcon.Length/10f);
+				rows = Mathf.Ceil(PrimitivesObjectsIcon.Length/10f);
 			}
-			float turn = 0.3f/width;
-			float PositionY = 0.3f/width;
-			PrimitivesScroll.setAreaHeight(width);
+			float iconHeight = 0.3f/rows;
+			float PositionY = 0.3f/rows;
+			PrimitivesScroll.setAreaHeight(rows);
 			for(;i < PrimitivesObjectsIcon.Length; i++) {
-				iGUIImage Qubes = PrimitivesScroll.addElement<iGUIImage>();
-				Qubes.label.text = i.ToString();
-				Qubes.clickCallback +=CreatePrimitives;
-				Qubes.setPositionAndSize(new Rect(PositionX, PositionY, 0.15f, turn));
-				Qubes.image = PrimitivesObjectsIcon[i];
+				iGUIImage icon = PrimitivesScroll.addElement<iGUIImage>();
+				icon.label.text = i.ToString();
+				icon.clickCallback +=CreatePrimitives;
+				icon.setPositionAndSize(new Rect(PositionX, PositionY, 0.15f, iconHeight));
+				icon.image = PrimitivesObjectsIcon[i];
 				
 				// The float equality only holds if repeated 0.2f additions from 0.1f land exactly
 				// on 0.9f; if rounding misses it, the row never wraps and the X position keeps
@@ -779,7 +779,7 @@ public class iGUICode_OnlyBegin : MonoBehaviour {
 					// Set to -0.1f so that the 0.2f added just below starts the next row at 0.1f,
 					// giving five columns at 0.1, 0.3, 0.5, 0.7 and 0.9.
 					PositionX = -0.1f;
-					PositionY += 0.5f/width;
+					PositionY += 0.5f/rows;
 				}
 				PositionX+= 0.2f;
 			}
@@ -800,24 +800,24 @@ public class iGUICode_OnlyBegin : MonoBehaviour {
 		if(!NPCsStandartUpdate){
 			int i = 0;
 			float PositionX = 0.1f;
-			float width = 1;
+			float rows = 1;
 			if(NPCsStandartObjectsIcon.Length > 10){
-				width = Mathf.Ceil(NPCsStandartObjectsIcon.Length/10f);
+				rows = Mathf.Ceil(NPCsStandartObjectsIcon.Length/10f);
 			}
-			float turn = 0.3f/width;
-			float PositionY = 0.3f/width;
-			NPCsStandartScroll.setAreaHeight(width);
+			float iconHeight = 0.3f/rows;
+			float PositionY = 0.3f/rows;
+			NPCsStandartScroll.setAreaHeight(rows);
 			for(;i < NPCsStandartObjectsIcon.Length; i++) {
-				iGUIImage Qubes = NPCsStandartScroll.addElement<iGUIImage>();
-				Qubes.label.text = i.ToString();
-				Qubes.clickCallback +=CreateStandartNPCs;
-				Qubes.setPositionAndSize(new Rect(PositionX, PositionY, 0.15f, turn));
-				Qubes.image = NPCsStandartObjectsIcon[i];
+				iGUIImage icon = NPCsStandartScroll.addElement<iGUIImage>();
+				icon.label.text = i.ToString();
+				icon.clickCallback +=CreateStandartNPCs;
+				icon.setPositionAndSize(new Rect(PositionX, PositionY, 0.15f, iconHeight));
+				icon.image = NPCsStandartObjectsIcon[i];
 				
 				if(PositionX == 0.9f)
 				{
 					PositionX = -0.1f;
-					PositionY += 0.55f/width;
+					PositionY += 0.55f/rows;
 				}
 				PositionX+= 0.2f;
 			}
@@ -1036,24 +1036,24 @@ public class iGUICode_OnlyBegin : MonoBehaviour {
 		if(!UpdateVehicleStandartList){
 			int i = 0;
 			float PositionX = 0.1f;
-			float width = 1;
+			float rows = 1;
 			if(VehiclesStandartIcon.Length > 5){
-				width = Mathf.Ceil(VehiclesStandartIcon.Length/5f);
+				rows = Mathf.Ceil(VehiclesStandartIcon.Length/5f);
 			}
-			float turn = 0.3f/width;
-			float PositionY = 0.3f/width;
-			VehicleStandartScroll.setAreaHeight(width);
+			float iconHeight = 0.3f/rows;
+			float PositionY = 0.3f/rows;
+			VehicleStandartScroll.setAreaHeight(rows);
 			for(;i < VehiclesStandartIcon.Length; i++) {
-				iGUIImage Qubes = VehicleStandartScroll.addElement<iGUIImage>();
-				Qubes.label.text = i.ToString();
-				Qubes.clickCallback +=CreateStandartVehicles;
-				Qubes.setPositionAndSize(new Rect(PositionX, PositionY, 0.15f, turn));
-				Qubes.image = VehiclesStandartIcon[i];
+				iGUIImage icon = VehicleStandartScroll.addElement<iGUIImage>();
+				icon.label.text = i.ToString();
+				icon.clickCallback +=CreateStandartVehicles;
+				icon.setPositionAndSize(new Rect(PositionX, PositionY, 0.15f, iconHeight));
+				icon.image = VehiclesStandartIcon[i];
 				
 				if(PositionX == 0.9f)
 				{
 					PositionX = -0.1f;
-					PositionY += 0.55f/width;
+					PositionY += 0.55f/rows;
 				}
 				PositionX+= 0.2f;
 			}
@@ -1083,24 +1083,24 @@ public class iGUICode_OnlyBegin : MonoBehaviour {
 		{
 			int i = 0;
 			float PositionX = 0.1f;
-			float width = 1;
+			float rows = 1;
 			if(ImportModelsIcon.Length > 5){
-				width = Mathf.Ceil(ImportModelsIcon.Length/5f);
+				rows = Mathf.Ceil(ImportModelsIcon.Length/5f);
 			}
-			float turn = 0.3f/width;
-			float PositionY = 0.3f/width;
-			ImportModelsScroll.setAreaHeight(width);
+			float iconHeight = 0.3f/rows;
+			float PositionY = 0.3f/rows;
+			ImportModelsScroll.setAreaHeight(rows);
 			for(;i < ImportModelsIcon.Length; i++) {
-				iGUIImage Qubes = ImportModelsScroll.addElement<iGUIImage>();
-				Qubes.label.text = i.ToString();
-				Qubes.clickCallback +=CreateImportModels;
-				Qubes.setPositionAndSize(new Rect(PositionX, PositionY, 0.15f, turn));
-				Qubes.image = ImportModelsIcon[i];
+				iGUIImage icon = ImportModelsScroll.addElement<iGUIImage>();
+				icon.label.text = i.ToString();
+				icon.clickCallback +=CreateImportModels;
+				icon.setPositionAndSize(new Rect(PositionX, PositionY, 0.15f, iconHeight));
+				icon.image = ImportModelsIcon[i];
 				
 				if(PositionX == 0.9f)
 				{
 					PositionX = -0.1f;
-					PositionY += 0.55f/width;
+					PositionY += 0.55f/rows;
 				}
 				PositionX+= 0.2f;
 			}
@@ -1151,24 +1151,24 @@ public class iGUICode_OnlyBegin : MonoBehaviour {
 		if(!RagdollUpdateList){
 			int i = 0;
 			float PositionX = 0.1f;
-			float width = 1;
+			float rows = 1;
 			if(RagdollModels.Length > 10){
-				width = Mathf.Ceil(RagdollModels.Length/10f);
+				rows = Mathf.Ceil(RagdollModels.Length/10f);
 			}
-			float turn = 0.3f/width;
-			float PositionY = 0.3f/width;
-			RagdollScroll.setAreaHeight(width);
+			float iconHeight = 0.3f/rows;
+			float PositionY = 0.3f/rows;
+			RagdollScroll.setAreaHeight(rows);
 			for(;i < RagdollModels.Length; i++) {
-				iGUIImage Qubes = RagdollScroll.addElement<iGUIImage>();
-				Qubes.label.text = i.ToString();
-				Qubes.clickCallback +=CreateRagdolls;
-				Qubes.setPositionAndSize(new Rect(PositionX, PositionY, 0.15f, turn));
-				Qubes.image = RagdollModelsTexture[i];
+				iGUIImage icon = RagdollScroll.addElement<iGUIImage>();
+				icon.label.text = i.ToString();
+				icon.clickCallback +=CreateRagdolls;
+				icon.setPositionAndSize(new Rect(PositionX, PositionY, 0.15f, iconHeight));
+				icon.image = RagdollModelsTexture[i];
 				
 				if(PositionX == 0.9f)
 				{
 					PositionX = -0.1f;
-					PositionY += 0.55f/width;
+					PositionY += 0.55f/rows;
 				}
 				PositionX+= 0.2f;
 			}
