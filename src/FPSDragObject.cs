@@ -100,11 +100,11 @@ foreach(DictionaryEntry pair in GOHits)
 				if (GO.layer == 11)
 				{ 
 					GOnear = GO;
-				GOnearDistance = (GO.transform.position - Eyes.position).magnitude;
+					GOnearDistance = currDistance;
 				}
 				else 
 				{
-					GOnearDistance = (GO.transform.position - Eyes.position).magnitude;
+					GOnearDistance = currDistance;
 				}
 			}
 		}
